@@ -1,0 +1,73 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media.Animation;
+
+namespace MireNia
+{
+    /// <summary>
+    /// Interaction logic for ProgressBarButton.xaml
+    /// </summary>
+    public partial class ProgressBarButton : Button 
+    {
+        public ProgressBarButton()
+        {
+            // The Loaded handler runs after the template is applied, so fgrid can be found there.
+            InitializeComponent();
+            this.Loaded += new RoutedEventHandler(ProgressBarButton_Loaded);
+        }
+
+        void ProgressBarButton_Loaded(object sender, RoutedEventArgs e)
+        {
+            // Applies the initial IsFull state, since a value set before loading may not have
+            // reached the template.
+            bgGrid = (Grid)this.Template.FindName("fgrid", this);
+            if (IsFull)
+            {
+                bgGrid.Visibility = System.Windows.Visibility.Collapsed;
+            }
+            else
+            {
+                bgGrid.Visibility = System.Windows.Visibility.Visible;
+            }
+        }
+
+        /// <summary>
+        /// The metadata default is null, not false, for a bool property.
+        /// </summary>
+        public static readonly DependencyProperty IsFullProperty
+            = DependencyProperty.Register("IsFull",
+            typeof(bool),
+            typeof(ProgressBarButton),
+            new UIPropertyMetadata(null));
+
+        public bool IsFull
+        {
+            get
+            {
+                // The cast fails if the value is still the null default, so IsFull must be set
+                // before it is read.
+                return (bool)GetValue(IsFullProperty);
+            }
+            set
+            {
+
+                SetValue(IsFullProperty, value);
+                // Looks up fgrid on every set; setting IsFull before the template is applied
+                // leaves bgGrid null.
+                bgGrid = (Grid)this.Template.FindName("fgrid", this);
+                if (value)
+                {
+                    // A full button hides the fgrid layer; a not-full button shows it.
+                    bgGrid.Visibility = System.Windows.Visibility.Collapsed;
+                }
+                else
+                {
+                    bgGrid.Visibility = System.Windows.Visibility.Visible;
+                }
+
+            }
+        }
+
+       private Grid bgGrid;
+    }
+}
