@@ -20,6 +20,21 @@ namespace MyActiveXLib
         void ParameterLoaded();
     }
 
+    [System.Runtime.InteropServices.ComVisible(false)]
+    [System.Runtime.InteropServices.ComEventInterface(typeof(_DMyActiveXEvents), typeof(_DMyActiveXEvents_EventProvider))]
+    [System.Runtime.InteropServices.TypeLibType(System.Runtime.InteropServices.TypeLibTypeFlags.FHidden)]
+    public interface _DMyActiveXEvents_Event
+    {
+        event _DMyActiveXEvents_ParameterLoadedEventHandler ParameterLoaded;
+    }
+
+    [System.Runtime.InteropServices.ComImport()]
+    [System.Runtime.InteropServices.Guid("98AF8A06-7DFE-472D-A713-A0C6F22FDC3D")]
+    [System.Runtime.InteropServices.CoClass(typeof(MyActiveXClass))]
+    public interface MyActiveX : _DMyActiveX, _DMyActiveXEvents_Event
+    {
+    }
+
     [System.Runtime.InteropServices.Guid("36299202-09EF-4ABF-ADB9-47C599DBE778")]
     [System.Runtime.InteropServices.ComSourceInterfaces("MyActiveXLib._DMyActiveXEvents\0\0")]
     [System.Runtime.InteropServices.ClassInterface(System.Runtime.InteropServices.ClassInterfaceType.None)]
@@ -45,6 +60,30 @@ namespace MyActiveXLib
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         [System.Runtime.InteropServices.PreserveSig()]
         public virtual extern void StopRecording();
+
+        [System.Runtime.InteropServices.DispId(1)]
+        public virtual extern string prxFilePath
+        {
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+            [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)]
+            get;
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+            [param: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)]
+            set;
+        }
+
+        [System.Runtime.InteropServices.DispId(2)]
+        public virtual extern string OutputFilePath
+        {
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+            [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)]
+            get;
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+            [param: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)]
+            set;
+        }
+
+        public virtual extern event _DMyActiveXEvents_ParameterLoadedEventHandler ParameterLoaded;
     }
 
     [System.Runtime.InteropServices.ComImport()]
@@ -67,6 +106,24 @@ namespace MyActiveXLib
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         [System.Runtime.InteropServices.PreserveSig()]
         void StopRecording();
+
+        [System.Runtime.InteropServices.DispId(1)]
+        string prxFilePath
+        {
+            [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)]
+            get;
+            [param: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)]
+            set;
+        }
+
+        [System.Runtime.InteropServices.DispId(2)]
+        string OutputFilePath
+        {
+            [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)]
+            get;
+            [param: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)]
+            set;
+        }
     }
 
     [System.Runtime.InteropServices.ClassInterface(System.Runtime.InteropServices.ClassInterfaceType.None)]
@@ -193,6 +250,38 @@ namespace MyActiveXLib
         /// The container is cast here, so an object without IConnectionPointContainer fails in the
         /// constructor rather than on the first subscription.
         /// </summary>
+        event _DMyActiveXEvents_ParameterLoadedEventHandler _DMyActiveXEvents_Event.ParameterLoaded
+        {
+            add { add_ParameterLoaded(value); }
+            remove { remove_ParameterLoaded(value); }
+        }
+
+        /// <summary>
+        /// Called from Dispose: every sink still advised is unadvised and the connection point is
+        /// released.
+        /// </summary>
+        public void Finalize()
+        {
+            System.Threading.Monitor.Enter(this);
+            try
+            {
+                if (m_ConnectionPoint != null)
+                {
+                    foreach (_DMyActiveXEvents_SinkHelper helper in m_aEventSinkHelpers)
+                    {
+                        m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                    }
+                    System.Runtime.InteropServices.Marshal.ReleaseComObject(m_ConnectionPoint);
+                    m_ConnectionPoint = null;
+                    m_aEventSinkHelpers = null;
+                }
+            }
+            finally
+            {
+                System.Threading.Monitor.Exit(this);
+            }
+        }
+
         public _DMyActiveXEvents_EventProvider(object container)
         {
             m_ConnectionPointContainer = (System.Runtime.InteropServices.ComTypes.IConnectionPointContainer)container;

@@ -22,7 +22,7 @@ namespace WMVCreatorLib
 	/// </summary>
 	[CoClass(typeof(WMVCreatorObjClass))]
 	[ComImport, Guid("21D5CEA3-6298-450F-ABBD-F5566CD57CBE")]
-	public interface WMVCreatorObj : IWMVCreatorObj
+	public interface WMVCreatorObj : IWMVCreatorObj, _IWMVCreatorObjEvents_Event
 	{
 	}
 
@@ -57,6 +57,19 @@ namespace WMVCreatorLib
 		/// </summary>
 		[DispId(4)]
 		void Fire_OnProgress(out double Progress);
+	}
+
+	/// <summary>
+	/// The .NET events over _IWMVCreatorObjEvents; subscribing advises a sink through the event
+	/// provider.
+	/// </summary>
+	[ComVisible(false), TypeLibType((short)16), ComEventInterface(typeof(_IWMVCreatorObjEvents), typeof(_IWMVCreatorObjEvents_EventProvider))]
+	public interface _IWMVCreatorObjEvents_Event
+	{
+		event _IWMVCreatorObjEvents_OnAboutToRunEventHandler OnAboutToRun;
+		event _IWMVCreatorObjEvents_OnCompleteEventHandler OnComplete;
+		event _IWMVCreatorObjEvents_OnErrorEventHandler OnError;
+		event _IWMVCreatorObjEvents_Fire_OnProgressEventHandler Fire_OnProgress;
 	}
 
 	/// <summary>
@@ -133,6 +146,29 @@ namespace WMVCreatorLib
 
 		[DispId(22)]
 		public virtual extern void SetStartAndEndPoints([In] long iStart, [In] long iEnd);
+
+		[DispId(3)]
+		public virtual extern string InputFile { [param: In, MarshalAs(UnmanagedType.BStr)] set; }
+
+		[DispId(4)]
+		public virtual extern string OutputFile { [param: In, MarshalAs(UnmanagedType.BStr)] set; }
+
+		[DispId(6)]
+		public virtual extern double Duration { get; }
+
+		[DispId(7)]
+		public virtual extern double Progress { get; }
+
+		[DispId(9)]
+		public virtual extern WMVProfile ConversionProfile { [return: MarshalAs(UnmanagedType.Interface)] get; [param: In, MarshalAs(UnmanagedType.Interface)] set; }
+
+		[DispId(11)]
+		public virtual extern int OverlayLogo { [param: In] set; }
+
+		public virtual extern event _IWMVCreatorObjEvents_OnAboutToRunEventHandler OnAboutToRun;
+		public virtual extern event _IWMVCreatorObjEvents_OnCompleteEventHandler OnComplete;
+		public virtual extern event _IWMVCreatorObjEvents_OnErrorEventHandler OnError;
+		public virtual extern event _IWMVCreatorObjEvents_Fire_OnProgressEventHandler Fire_OnProgress;
 	}
 
 	[ComImport, TypeLibType((short)4288), Guid("21D5CEA3-6298-450F-ABBD-F5566CD57CBE")]
@@ -170,6 +206,24 @@ namespace WMVCreatorLib
 
 		[DispId(22)]
 		void SetStartAndEndPoints([In] long iStart, [In] long iEnd);
+
+		[DispId(3)]
+		string InputFile { [param: In, MarshalAs(UnmanagedType.BStr)] set; }
+
+		[DispId(4)]
+		string OutputFile { [param: In, MarshalAs(UnmanagedType.BStr)] set; }
+
+		[DispId(6)]
+		double Duration { get; }
+
+		[DispId(7)]
+		double Progress { get; }
+
+		[DispId(9)]
+		WMVProfile ConversionProfile { [return: MarshalAs(UnmanagedType.Interface)] get; [param: In, MarshalAs(UnmanagedType.Interface)] set; }
+
+		[DispId(11)]
+		int OverlayLogo { [param: In] set; }
 	}
 
 	[ComImport, TypeLibType((short)2), Guid("E6D6B1A3-E7F9-495B-BB7B-9720F47F49A2"), ClassInterface((short)0)]
@@ -206,6 +260,36 @@ namespace WMVCreatorLib
 
 		[DispId(20)]
 		public virtual extern void ApplyProfileSettings();
+
+		[DispId(1)]
+		public virtual extern int VideoWidth { [param: In] set; }
+
+		[DispId(2)]
+		public virtual extern int VideoHeight { [param: In] set; }
+
+		[DispId(3)]
+		public virtual extern double Framerate { [param: In] set; }
+
+		[DispId(4)]
+		public virtual extern int VideoBitrate { [param: In] set; }
+
+		[DispId(5)]
+		public virtual extern int NumAudioChannels { [param: In] set; }
+
+		[DispId(6)]
+		public virtual extern int AudioBitsPerSample { [param: In] set; }
+
+		[DispId(7)]
+		public virtual extern int AudioSamplingRate { [param: In] set; }
+
+		[DispId(8)]
+		public virtual extern int AudioBitrate { [param: In] set; }
+
+		[DispId(9)]
+		public virtual extern bool VBR { [param: In] set; }
+
+		[DispId(10)]
+		public virtual extern bool Seekable { [param: In] set; }
 	}
 
 	[ComImport, Guid("DF9B686E-1B46-4253-8198-32ACE3DA530F"), TypeLibType((short)4288)]
@@ -222,6 +306,36 @@ namespace WMVCreatorLib
 
 		[DispId(20)]
 		void ApplyProfileSettings();
+
+		[DispId(1)]
+		int VideoWidth { [param: In] set; }
+
+		[DispId(2)]
+		int VideoHeight { [param: In] set; }
+
+		[DispId(3)]
+		double Framerate { [param: In] set; }
+
+		[DispId(4)]
+		int VideoBitrate { [param: In] set; }
+
+		[DispId(5)]
+		int NumAudioChannels { [param: In] set; }
+
+		[DispId(6)]
+		int AudioBitsPerSample { [param: In] set; }
+
+		[DispId(7)]
+		int AudioSamplingRate { [param: In] set; }
+
+		[DispId(8)]
+		int AudioBitrate { [param: In] set; }
+
+		[DispId(9)]
+		bool VBR { [param: In] set; }
+
+		[DispId(10)]
+		bool Seekable { [param: In] set; }
 	}
 
 	/// <summary>
@@ -566,6 +680,50 @@ namespace WMVCreatorLib
 							break;
 						}
 					}
+				}
+			}
+		}
+
+		event _IWMVCreatorObjEvents_OnAboutToRunEventHandler _IWMVCreatorObjEvents_Event.OnAboutToRun
+		{
+			add { add_OnAboutToRun(value); }
+			remove { remove_OnAboutToRun(value); }
+		}
+
+		event _IWMVCreatorObjEvents_OnCompleteEventHandler _IWMVCreatorObjEvents_Event.OnComplete
+		{
+			add { add_OnComplete(value); }
+			remove { remove_OnComplete(value); }
+		}
+
+		event _IWMVCreatorObjEvents_OnErrorEventHandler _IWMVCreatorObjEvents_Event.OnError
+		{
+			add { add_OnError(value); }
+			remove { remove_OnError(value); }
+		}
+
+		event _IWMVCreatorObjEvents_Fire_OnProgressEventHandler _IWMVCreatorObjEvents_Event.Fire_OnProgress
+		{
+			add { add_Fire_OnProgress(value); }
+			remove { remove_Fire_OnProgress(value); }
+		}
+
+		/// <summary>
+		/// Called from Dispose: every sink still advised is unadvised and the connection point is
+		/// released.
+		/// </summary>
+		public void Finalize()
+		{
+			lock (this)
+			{
+				if (m_ConnectionPoint != null)
+				{
+					foreach (_IWMVCreatorObjEvents_SinkHelper _IWMVCreatorObjEvents_SinkHelper in m_aEventSinkHelpers)
+						m_ConnectionPoint.Unadvise(_IWMVCreatorObjEvents_SinkHelper.m_dwCookie);
+
+					Marshal.ReleaseComObject(m_ConnectionPoint);
+					m_ConnectionPoint = null;
+					m_aEventSinkHelpers = null;
 				}
 			}
 		}
