@@ -2,11 +2,77 @@ using System;
 using System.Data;
 using System.Data.Linq;
 using System.Data.Linq.Mapping;
-using System.Data.SqlServerCe;
 using System.ComponentModel;
 
 namespace MireNia
 {
+	public partial class DorbelorDesktop : System.Data.Linq.DataContext
+	{
+		
+		private static System.Data.Linq.Mapping.MappingSource mappingSource = new AttributeMappingSource();
+		
+		public DorbelorDesktop(string fileOrServerOrConnection) : 
+				base(fileOrServerOrConnection, mappingSource)
+		{
+		}
+		
+		public System.Data.Linq.Table<Videos> Videos
+		{
+			get
+			{
+				return this.GetTable<Videos>();
+			}
+		}
+		
+		public System.Data.Linq.Table<UploadDestinations> UploadDestinations
+		{
+			get
+			{
+				return this.GetTable<UploadDestinations>();
+			}
+		}
+		
+		public System.Data.Linq.Table<UploadDestinationAndVideo> UploadDestinationAndVideo
+		{
+			get
+			{
+				return this.GetTable<UploadDestinationAndVideo>();
+			}
+		}
+		
+		public System.Data.Linq.Table<Tags> Tags
+		{
+			get
+			{
+				return this.GetTable<Tags>();
+			}
+		}
+		
+		public System.Data.Linq.Table<TagsAndVideos> TagsAndVideos
+		{
+			get
+			{
+				return this.GetTable<TagsAndVideos>();
+			}
+		}
+		
+		public System.Data.Linq.Table<Login> Login
+		{
+			get
+			{
+				return this.GetTable<Login>();
+			}
+		}
+		
+		public System.Data.Linq.Table<LoginUploadDestinations> LoginUploadDestinations
+		{
+			get
+			{
+				return this.GetTable<LoginUploadDestinations>();
+			}
+		}
+	}
+	
 	[global::System.Data.Linq.Mapping.TableAttribute()]
 	public partial class UploadDestinations : INotifyPropertyChanging, INotifyPropertyChanged
 	{

@@ -11,23 +11,6 @@ using Google.YouTube;
 
 namespace MireNia
 {
-    #region Delegates
-
-    /// <summary>
-    /// All handlers take VideoItemEventArgs; check bLocal and bFacebook to know which payload is
-    /// filled.
-    /// </summary>
-    public delegate void PlayVideoEventHandler(object sender, VideoItemEventArgs e);
-    public delegate void PlayYouTubeVideoEventHandler(object sender, VideoItemEventArgs e);
-    public delegate void ShowVideoInfoEventHandler(object sender, VideoItemEventArgs e);
-    public delegate void UploadVideoToYouTubeEventHandler(object sender, VideoItemEventArgs e);
-    public delegate void UploadVideoToFacebookEventHandler(object sender, VideoItemEventArgs e);
-    public delegate void DeleteYouTubeVideoEventHandler(object sender, VideoItemEventArgs e);
-    public delegate void DeleteLocalVideoEventHandler(object sender, VideoItemEventArgs e);
-    public delegate void DeleteFacebookVideoEventHandler(object sender, VideoItemEventArgs e);
-
-    #endregion
-
     /// <summary>
     /// Interaction logic for VideoItemControl.xaml
     /// </summary>
