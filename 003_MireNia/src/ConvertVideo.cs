@@ -101,6 +101,16 @@ namespace MireNia
             }
         }
 
+        /* This method creates the WMV Creator object and hooks its completion and error
+         * * events, so a conversion reports its end.
+        */
+        public void Init()
+        {
+            wmvCreatorObj = new WMVCreatorLib.WMVCreatorObj();
+            wmvCreatorObj.OnComplete += new WMVCreatorLib._IWMVCreatorObjEvents_OnCompleteEventHandler(wmvCreatorObj_OnComplete);
+            wmvCreatorObj.OnError += new WMVCreatorLib._IWMVCreatorObjEvents_OnErrorEventHandler(wmvCreatorObj_OnError);
+        }
+
         /* This method is used to create a WMV profile. You get the encoder properties and
          * * save the logo and watermark overlay setting to the profile. The WMV profiles and
          * contains all settings for an encoding conversion.
