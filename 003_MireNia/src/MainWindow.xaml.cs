@@ -1426,6 +1426,33 @@ namespace MireNia
                 GetFaceBookVideos();
         }
 
+        /// <summary>
+        /// Reads the signed-in user's uploaded videos into facebookVideos, then rebuilds the grid
+        /// through br() on the window's thread, since the upload's completion calls this off it.
+        /// </summary>
+        private void GetFaceBookVideos()
+        {
+            // Request api/me/videos/uploaded
+            var result = (IDictionary<string, object>)fb.Get("me/videos/uploaded");
+
+            facebookVideos.Clear();
+            foreach (IDictionary<string, object> video in (IList<object>)result["data"])
+            {
+                facebookVideos.Add(new FacebookVideo
+                {
+                    ID = (string)video["id"],
+                    Name = (string)video["name"],
+                    EmbedHtml = (string)video["embed_html"],
+                    Picture = (string)video["picture"],
+                    Source = (string)video["source"],
+                    CreatedTime = (string)video["created_time"],
+                    UpdatedTime = (string)video["updated_time"]
+                });
+            }
+
+            Dispatcher.BeginInvoke(new Action(br));
+        }
+
         private bool LoginToFacebook()
         {
             FacebookLogin login = new FacebookLogin();
