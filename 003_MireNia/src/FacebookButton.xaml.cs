@@ -38,7 +38,7 @@ namespace MireNia
         public static readonly DependencyProperty IsGrayProperty =
             DependencyProperty.Register("IsGray",
             typeof(bool), typeof(FacebookButton),
-                new UIPropertyMetadata(null));
+                new UIPropertyMetadata(false));
 
         public bool IsGray
         {

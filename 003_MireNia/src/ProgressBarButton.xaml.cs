@@ -38,7 +38,7 @@ namespace MireNia
             = DependencyProperty.Register("IsFull",
             typeof(bool),
             typeof(ProgressBarButton),
-            new UIPropertyMetadata(null));
+            new UIPropertyMetadata(false));
 
         public bool IsFull
         {

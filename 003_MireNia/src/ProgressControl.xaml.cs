@@ -65,7 +65,7 @@ namespace MireNia
         /// Registered as int. Only the Value wrapper redraws the bars, so a change made through
         /// SetValue or a binding does not redraw them.
         /// </summary>
-        public static readonly DependencyProperty ValueProperty = DependencyProperty.Register("Value", typeof(int), typeof(ProgressControl), new UIPropertyMetadata(null));
+        public static readonly DependencyProperty ValueProperty = DependencyProperty.Register("Value", typeof(int), typeof(ProgressControl), new UIPropertyMetadata(0));
 
         public ProgressControl()
         {
@@ -201,7 +201,7 @@ namespace MireNia
             }
         }
 
-        public static readonly DependencyProperty IsIndeterminateProperty = DependencyProperty.Register("IsIndeterminate", typeof(bool), typeof(ProgressControl), new UIPropertyMetadata(null));
+        public static readonly DependencyProperty IsIndeterminateProperty = DependencyProperty.Register("IsIndeterminate", typeof(bool), typeof(ProgressControl), new UIPropertyMetadata(false));
 
         /// <summary>
         /// Only assignments made through this wrapper start or stop the animation. A binding update

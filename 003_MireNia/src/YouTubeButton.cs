@@ -50,6 +50,6 @@ namespace MireNia
 
         // Using a DependencyProperty as the backing store for IsGray.  This enables animation, styling, binding, etc...
         public static readonly DependencyProperty IsGrayProperty =
-            DependencyProperty.Register("IsGray", typeof(bool), typeof(YouTubeButton), new UIPropertyMetadata(null));
+            DependencyProperty.Register("IsGray", typeof(bool), typeof(YouTubeButton), new UIPropertyMetadata(false));
     }
 }
