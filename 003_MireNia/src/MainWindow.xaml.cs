@@ -297,6 +297,7 @@ namespace MireNia
             // WindowSetup looks up template parts, which exist only after the template is applied.
             // It is therefore run from Loaded, not from the constructor.
             this.Loaded += new RoutedEventHandler(MainWindow_Loaded);
+            InitializeComponent();
             //begin background workers
             encodeThread.DoWork += new DoWorkEventHandler(encodeThread_DoWork);
             encodeThread.ProgressChanged += new ProgressChangedEventHandler(encodeThread_ProgressChanged);
