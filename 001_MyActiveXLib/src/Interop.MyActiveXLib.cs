@@ -246,10 +246,6 @@ namespace MyActiveXLib
             }
         }
 
-        /// <summary>
-        /// The container is cast here, so an object without IConnectionPointContainer fails in the
-        /// constructor rather than on the first subscription.
-        /// </summary>
         event _DMyActiveXEvents_ParameterLoadedEventHandler _DMyActiveXEvents_Event.ParameterLoaded
         {
             add { add_ParameterLoaded(value); }
@@ -282,6 +278,10 @@ namespace MyActiveXLib
             }
         }
 
+        /// <summary>
+        /// The container is cast here, so an object without IConnectionPointContainer fails in the
+        /// constructor rather than on the first subscription.
+        /// </summary>
         public _DMyActiveXEvents_EventProvider(object container)
         {
             m_ConnectionPointContainer = (System.Runtime.InteropServices.ComTypes.IConnectionPointContainer)container;
