@@ -995,9 +995,12 @@ namespace MireNia
             // has to be set before the worker starts.
             newVideo = videoItem;
 
-            // This is reset on each encode because encodeThread_DoWork and RunWorkerCompleted both
-            // read it to decide whether the run failed.
+            // These are reset on each encode because encodeThread_DoWork and RunWorkerCompleted
+            // read them to decide whether the run failed or was cancelled; the player's Cancel
+            // raises the "trim" cancel even when nothing is encoding.
             bEncodeFailed = false;
+            cancelImport = false;
+            bEncodeCancelled = false;
             try
             {
                 ConvertVideo converter = new ConvertVideo();
