@@ -171,7 +171,7 @@ namespace WMVCreatorLib
 		public virtual extern event _IWMVCreatorObjEvents_Fire_OnProgressEventHandler Fire_OnProgress;
 	}
 
-	[ComImport, TypeLibType((short)4288), Guid("21D5CEA3-6298-450F-ABBD-F5566CD57CBE")]
+	[ComImport, TypeLibType((short)4288), InterfaceType((short)2), Guid("21D5CEA3-6298-450F-ABBD-F5566CD57CBE")]
 	public interface IWMVCreatorObj
 	{
 		[DispId(1)]
@@ -236,7 +236,7 @@ namespace WMVCreatorLib
 		public virtual extern void LoadCodecFormats();
 	}
 
-	[ComImport, TypeLibType((short)4288), Guid("EB8A1C61-12BB-4743-A0A7-26E988A6737D")]
+	[ComImport, TypeLibType((short)4288), InterfaceType((short)2), Guid("EB8A1C61-12BB-4743-A0A7-26E988A6737D")]
 	public interface IWMVCodec
 	{
 		[DispId(18)]
@@ -292,7 +292,7 @@ namespace WMVCreatorLib
 		public virtual extern bool Seekable { [param: In] set; }
 	}
 
-	[ComImport, Guid("DF9B686E-1B46-4253-8198-32ACE3DA530F"), TypeLibType((short)4288)]
+	[ComImport, Guid("DF9B686E-1B46-4253-8198-32ACE3DA530F"), TypeLibType((short)4288), InterfaceType((short)2)]
 	public interface IWMVProfile
 	{
 		[DispId(16)]
