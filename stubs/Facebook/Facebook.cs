@@ -89,10 +89,13 @@ namespace Facebook
             {
                 object result = null;
                 Exception error = null;
+                bool wasCancelled = false;
                 try
                 {
                     result = Post(path, parameters);
-                    if (cancelled)
+                    // Read once, so the video is removed exactly when the post is reported cancelled.
+                    wasCancelled = cancelled;
+                    if (wasCancelled)
                         Delete("me/videos/" + ((IDictionary<string, object>)result)["id"], null);
                 }
                 catch (Exception ex)
@@ -100,7 +103,7 @@ namespace Facebook
                     error = ex;
                 }
                 if (PostCompleted != null)
-                    PostCompleted(this, new FacebookApiEventArgs(result, error, cancelled, null));
+                    PostCompleted(this, new FacebookApiEventArgs(result, error, wasCancelled, null));
             });
         }
 
