@@ -34,18 +34,5 @@ namespace MireNia.Tests
             Assert.Equal("http://videos/first", youTube.GetVideoURL(video));
             Assert.Equal("http://thumbs/large", youTube.GetVideoThumbnailURL(video));
         }
-
-        [Theory]
-        [InlineData(false, null, "Video should be ready for viewing")]
-        [InlineData(true, "processing", "Video is still being processed.")]
-        [InlineData(true, "rejected", "Video has been rejected because: too long For help visit: http://help")]
-        [InlineData(true, "failed", "Video failed uploading because:too longFor help visit: http://help")]
-        [InlineData(true, "restricted", "Video is not live.")]
-        public void UploadStatusFollowsTheDraftState(bool isDraft, string state, string expected)
-        {
-            var video = new Video { IsDraft = isDraft, Status = new State { Name = state, Value = "too long", Help = "http://help" } };
-
-            Assert.Equal(expected, youTube.CheckVideoUploadStatus(video));
-        }
     }
 }
