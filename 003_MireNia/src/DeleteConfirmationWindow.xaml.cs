@@ -95,13 +95,10 @@ namespace MireNia
             }
         }
 
-        /// <summary>
-        /// Despite its name, this calls Minimize on the window.
-        /// </summary>
         private void maximize_Click(object sender, RoutedEventArgs e)
         {
 
-            winEvent.Minimize(this);
+            _maximize_Click(sender, e);
         }
 
         private void _close_Click(object sender, RoutedEventArgs e)

@@ -115,7 +115,7 @@ namespace MireNia
 
         private void maximize_Click(object sender, RoutedEventArgs e)
         {
-            winEvent.Minimize(this);
+            _maximize_Click(sender, e);
         }
 
         /// <summary>

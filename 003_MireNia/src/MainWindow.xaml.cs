@@ -232,7 +232,7 @@ namespace MireNia
         }  
         private void maximize_Click(object sender, RoutedEventArgs e)
         {
-            winEvent.Maximize(this);
+            _maximize_Click(sender, e);
         }
 
         private void minimize_Click(object sender, RoutedEventArgs e)

@@ -109,15 +109,14 @@ namespace MireNia
 
         private void dragTarget_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            // A single click drags the window; a double click goes to maximize_Click, which
-            // minimizes.
+            // A single click drags the window; a double click goes to maximize_Click.
             if (e.ClickCount == 1) this.DragMove();
             else if (e.ClickCount > 1) maximize_Click(null, null);
         }
 
         private void maximize_Click(object sender, RoutedEventArgs e)
         {
-            winEvent.Minimize(this);
+            _maximize_Click(sender, e);
         }
         private void _close_Click(object sender, RoutedEventArgs e)
         {

@@ -111,7 +111,7 @@ namespace MireNia
 
         private void maximize_Click(object sender, RoutedEventArgs e)
         {
-            winEvent.Minimize(this);
+            _maximize_Click(sender, e);
         }
 
         /// <summary>

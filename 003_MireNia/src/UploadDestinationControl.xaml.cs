@@ -98,7 +98,7 @@ namespace MireNia
 		{
 			if (e.ClickCount == 1)
 			{
-				Application.Current.MainWindow.DragMove();
+				DragMove();
 			}
 			else if (e.ClickCount > 1)
 			{
@@ -108,7 +108,7 @@ namespace MireNia
 
 		private void maximize_Click(object sender, RoutedEventArgs e)
 		{
-			winEvent.Minimize(this);
+			_maximize_Click(sender, e);
 		}
 
         /// <summary>

@@ -147,7 +147,7 @@ namespace MireNia
         }
         void maximize_Click(object sender, RoutedEventArgs e)
         {
-            winEvent.Minimize(this);
+            _maximize_Click(sender, e);
         }
         void _close_Click(object sender, RoutedEventArgs e)
         {

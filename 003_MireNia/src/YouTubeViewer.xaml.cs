@@ -101,15 +101,13 @@ namespace MireNia
              }
              else if (e.ClickCount > 1)
              {
-                 // maximize_Click calls winEvent.Minimize, so a double click on the drag area
-                 // minimizes the window rather than maximizing it.
                  maximize_Click(null, null);
              }
         }
 
         private void maximize_Click(object sender, RoutedEventArgs e)
         {
-            winEvent.Minimize(this);
+            _maximize_Click(sender, e);
         }
 
         private void _close_Click(object sender, RoutedEventArgs e)

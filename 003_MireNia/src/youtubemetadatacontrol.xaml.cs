@@ -103,7 +103,7 @@ namespace MireNia
 
         private void maximize_Click(object sender, RoutedEventArgs e)
         {
-            winEvent.Minimize(this);
+            _maximize_Click(sender, e);
         }
 
         private void _close_Click(object sender, RoutedEventArgs e)
