@@ -47,7 +47,8 @@ namespace MireNia
                 SetValue(IsGrayProperty, value);
                 // WPF bindings and styles call SetValue directly and skip this setter, so the
                 // grid's visibility follows IsGray only when the property is set from code. The
-                // template must already be applied, or bgGrid is null.
+                // template is applied first, so bgGrid is found even before Loaded.
+                this.ApplyTemplate();
                 bgGrid = (Grid)this.Template.FindName("fgrid", this);
                 if (value)
                 {

@@ -31,9 +31,6 @@ namespace MireNia
             }
         }
 
-        /// <summary>
-        /// The metadata default is null, not false, for a bool property.
-        /// </summary>
         public static readonly DependencyProperty IsFullProperty
             = DependencyProperty.Register("IsFull",
             typeof(bool),
@@ -44,16 +41,15 @@ namespace MireNia
         {
             get
             {
-                // The cast fails if the value is still the null default, so IsFull must be set
-                // before it is read.
                 return (bool)GetValue(IsFullProperty);
             }
             set
             {
 
                 SetValue(IsFullProperty, value);
-                // Looks up fgrid on every set; setting IsFull before the template is applied
-                // leaves bgGrid null.
+                // Looks up fgrid on every set; the template is applied first, so IsFull can be
+                // set before the button is loaded.
+                this.ApplyTemplate();
                 bgGrid = (Grid)this.Template.FindName("fgrid", this);
                 if (value)
                 {

@@ -184,10 +184,11 @@ namespace MireNia
 
         /// <summary>
         /// True starts the storyboard. False stops it and redraws the bars from Value so the static
-        /// display returns.
+        /// display returns. The storyboard is fetched here too, as this can run before Loaded.
         /// </summary>
         private void startAnimation(bool value)
         {
+            ani1 = (Storyboard)this.Resources["ani1"];
             if (value)
             {
                 isStart = true;

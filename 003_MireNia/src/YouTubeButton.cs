@@ -34,8 +34,8 @@ namespace MireNia
             { 
                 SetValue(IsGrayProperty, value);
                 // The grid is looked up again here because the setter can run before Loaded has
-                // filled bgGrid. Before the template is applied, FindName returns null and the
-                // next line would throw.
+                // filled bgGrid; the template is applied first so that FindName finds it.
+                this.ApplyTemplate();
                 bgGrid = (Grid)this.Template.FindName("fgrid", this);
                 if (value)
                 {
