@@ -321,7 +321,8 @@ namespace MireNia
                 {
                     args = new VideoItemEventArgs(this.LocalVideoItem);
                     m_PlayVideoEvent(this, args);
-                    m_ShowVideoInfoEvent(this, args);
+                    if (m_ShowVideoInfoEvent != null)
+                        m_ShowVideoInfoEvent(this, args);
                 }
             }
             else
