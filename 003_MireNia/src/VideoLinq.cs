@@ -52,6 +52,7 @@ namespace MireNia
             video.Uploaded = Uploaded;
 
             db.Videos.InsertOnSubmit(video);
+            db.SubmitChanges();
 
             UploadDestinations dest = new UploadDestinations();
             UploadDestinationAndVideo UploadDestVideo;
@@ -77,7 +78,7 @@ namespace MireNia
 
             Tags tag = new Tags();
             TagsAndVideos TagVideo;
-            foreach(string vidTag in Tags)
+            foreach(string vidTag in Tags.Distinct())
             {
                 if (DoesTagExist(vidTag) == false)
                 {
@@ -96,6 +97,8 @@ namespace MireNia
                 TagVideo.TagID = tag.TagID;
                 db.TagsAndVideos.InsertOnSubmit(TagVideo);
             }
+
+            db.SubmitChanges();
         }
 
         public void UpdateVideoEntry()
@@ -137,7 +140,7 @@ namespace MireNia
             TagsAndVideos TagVideo;
             if (videoItem.Tags.Count != 0)
             {
-                foreach (string vidTag in videoItem.Tags)
+                foreach (string vidTag in videoItem.Tags.Distinct())
                 {
                     if (DoesTagExist(vidTag) == false)
                     {
@@ -156,9 +159,9 @@ namespace MireNia
                     TagVideo.TagID = tag.TagID;
                     db.TagsAndVideos.InsertOnSubmit(TagVideo);
                 }
-
-                db.SubmitChanges();
             }
+
+            db.SubmitChanges();
         }
 
         public bool DoesTagExist(string tag)
@@ -232,7 +235,7 @@ namespace MireNia
             db.TagsAndVideos.DeleteAllOnSubmit(db.TagsAndVideos.Where(tagVideo => tagVideo.VideoID == video.VideoID));
             db.SubmitChanges();
 
-            foreach (string tag in tags)
+            foreach (string tag in tags.Distinct())
             {
                 if (tag != "")
                 {
@@ -547,7 +550,7 @@ namespace MireNia
             UploadDestinations dest = GetDestination(destination.DestinationID);
             Login login = getLoginForDestinations(dest);
 
-            if (db.LoginUploadDestinations.Count() > 0)
+            if (login != null && db.LoginUploadDestinations.Count() > 0)
             {
                 if (db.LoginUploadDestinations.Where(ld => ld.Login.ID == login.ID).Count() > 0)
                 {
