@@ -103,9 +103,9 @@ namespace MireNia
                     youTubeAuthenticator = null;
                 }
             }
-            // When the reuse above succeeded this block is skipped, so YouTubeAccount keeps its
-            // earlier value even if a different username is passed.
-            if (youTubeAuthenticator == null)
+            // When the reuse above succeeded this block is skipped, unless another username or
+            // password is passed: then the credentials and YouTubeAccount are made anew.
+            if (youTubeAuthenticator == null || username != _username || password != _password)
             {
                 //get the credentials from the user to create the authenticator
                 credentials = new GDataCredentials(username, password);
@@ -153,10 +153,9 @@ namespace MireNia
         public ObservableCollection<YouTubeVideoInfo> GetUserVideos()
         {
             string uri_base = "http://gdata.youtube.com/feeds/api/users/";
-            string _user = _username + "/uploads";
+            string _user = YouTubeAccount + "/uploads";
             Uri feedUri = new Uri(uri_base + _user);
-            // The feed is built from the full username, not the shortened YouTubeAccount used for
-            // uploads.
+            // The feed is built from the same shortened YouTubeAccount that uploads go to.
             Feed<Video> feed = request.Get<Video>(feedUri);
 
             youTubeVideoInfo = new ObservableCollection<YouTubeVideoInfo>();
@@ -194,13 +193,15 @@ namespace MireNia
         private void OnDone(object sender, AsyncOperationCompletedEventArgs e)
         {
             // Throws if no one has subscribed to uploadComplete; unlike uploadError it is not
-            // checked for null.
-            if (e != null)
+            // checked for null. A failed or cancelled upload raises uploadError instead.
+            if (e != null && e.Error == null && !e.Cancelled)
             {
                 uploadDone = true;
                 EventArgs ex = new EventArgs();
                 uploadComplete(this, ex);
             }
+            else if (uploadError != null)
+                uploadError(this, new EventArgs());
         }
         private void OnProgress(object sender, AsyncOperationProgressEventArgs e)
         {
@@ -262,10 +263,10 @@ namespace MireNia
 
             try
             {
-                resumableUploader.InsertAsync(this.youTubeAuthenticator, newVideo.YouTubeEntry, userState);
-                // uploadDone is cleared only after InsertAsync returns, so a failure while
-                // starting leaves it true.
+                // uploadDone is cleared before InsertAsync starts, so an upload that ends at once
+                // is not reset to unfinished.
                 uploadDone = false;
+                resumableUploader.InsertAsync(this.youTubeAuthenticator, newVideo.YouTubeEntry, userState);
             }
             catch (Exception e)
             {
