@@ -47,8 +47,8 @@ namespace MireNia
 
         /// <summary>
         /// Toggles between the working area of the screen holding the window and the bounds saved
-        /// on the previous call. The working area leaves out the taskbar. Position is set to 0,0
-        /// while the size comes from that screen.
+        /// on the previous call. The working area leaves out the taskbar; its pixels are turned
+        /// into the window's device-independent units.
         /// </summary>
         public void Maximize(Window thisWindow)
         {
@@ -67,10 +67,13 @@ namespace MireNia
 
                 HwndSource handle = PresentationSource.FromVisual(thisWindow) as HwndSource;
                 System.Windows.Forms.Screen screen = System.Windows.Forms.Screen.FromHandle(handle.Handle);
-                thisWindow.Left = 0;
-                thisWindow.Width = screen.WorkingArea.Width;
-                thisWindow.Top = 0;
-                thisWindow.Height = screen.WorkingArea.Height;
+                System.Windows.Media.Matrix fromDevice = handle.CompositionTarget.TransformFromDevice;
+                Point topLeft = fromDevice.Transform(new Point(screen.WorkingArea.Left, screen.WorkingArea.Top));
+                Vector size = fromDevice.Transform(new Vector(screen.WorkingArea.Width, screen.WorkingArea.Height));
+                thisWindow.Left = topLeft.X;
+                thisWindow.Width = size.X;
+                thisWindow.Top = topLeft.Y;
+                thisWindow.Height = size.Y;
             }
             // Flipped after either branch, so successive calls alternate between maximized and
             // restored.
