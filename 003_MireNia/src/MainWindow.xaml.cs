@@ -257,13 +257,17 @@ namespace MireNia
             myDocumentsDBPath = Path.Combine(myDocumentsDBPath, "Dorbelor\\DorbelorDesktop.sdf");
 
             // The app cannot go on without the database file, so the user is asked to restore it
-            // repeatedly until the file exists at the AppData path. Cancelling the dialog only
-            // restarts this loop.
+            // until the file exists at the AppData path. Cancelling the dialog, or a failed
+            // restore, closes the app.
             while(!File.Exists(myDocumentsDBPath))
             {
                 MessageBox.Show("Please locate the database file DorbelorDesktop.sdf");
                 if (!RestoreDatabase())
+                {
                     MessageBox.Show("Failed to restore database");
+                    this.Close();
+                    return;
+                }
             }
 
             myComputerButton.IsChecked = true;
@@ -860,12 +864,13 @@ namespace MireNia
             varProgressControl.Visibility = Visibility.Hidden;
             VideoItemGrid.IsEnabled = true;
             // When the encode failed, no database entry or thumbnail is made, and only the import
-            // and record buttons are turned back on.
+            // and record buttons and the menus are turned back on.
             if (bEncodeFailed)
             {
                 System.Windows.Forms.MessageBox.Show("Could not import video. \nVideo codec is not installed in this computer");
                 ImportFileButton.IsEnabled = true;
                 RecordButton.IsEnabled = true;                
+                enableContextMenus();
             }
             
             else
@@ -890,25 +895,29 @@ namespace MireNia
                     {
                         if (File.Exists(newVideo.Video.VideoPath))
                         {
-                            int status = 0;
+                            string cancelledPath = newVideo.Video.VideoPath;
                             // The delete is retried up to 100 times, one second apart, because the
                             // cancelled output file can still be held open for a while after the
                             // conversion stops. Setting status to 101 ends the loop on the first
-                            // success.
-                            while (status < 100)
+                            // success. It runs on a pool thread so the window does not freeze.
+                            System.Threading.ThreadPool.QueueUserWorkItem(delegate
                             {
-                                try
+                                int status = 0;
+                                while (status < 100)
                                 {
-                                    File.Delete(newVideo.Video.VideoPath);
-                                    status = 101;
-                                    break;
+                                    try
+                                    {
+                                        File.Delete(cancelledPath);
+                                        status = 101;
+                                        break;
+                                    }
+                                    catch
+                                    {
+                                        status++;
+                                        System.Threading.Thread.Sleep(1000);
+                                    }
                                 }
-                                catch
-                                {
-                                    status++;
-                                    System.Threading.Thread.Sleep(1000);
-                                }
-                            }
+                            });
                         }
                         cancelImport = false;
                     }
@@ -1027,8 +1036,10 @@ namespace MireNia
                 System.Windows.Forms.MessageBox.Show("Couldn't Initialize converter object\n" + ex.Message);
                 System.Windows.Forms.MessageBox.Show("stack \n" + ex.StackTrace);
                 // Setting the flag here makes a later run of the worker return at once. The worker
-                // is not started on this path, so RunWorkerCompleted does not run.
+                // is not started on this path, so its completion handler is run here to end the
+                // busy state.
                 bEncodeFailed = true;
+                encodeThread_RunWorkerCompleted(encodeThread, null);
             }
         }
         /// <summary>
@@ -1095,14 +1106,10 @@ namespace MireNia
 
             openDialog.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
             
-            // importing and the disabled menus are set only after a file is chosen, so cancelling
-            // the dialog leaves the UI as it was.
+            // importing and the disabled menus are set only after a file is chosen and its details
+            // are saved, so cancelling either dialog leaves the UI as it was.
             if (openDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
-                importing = true;
-                disableInportWebcamButtons();
-                disableContextMenus();
-
                 importVideoFilePath = openDialog.FileName;                
                 
                 ImportVideoMetadataControl metadataDialog = new ImportVideoMetadataControl();
@@ -1113,6 +1120,10 @@ namespace MireNia
 
                 if ((bool)metadataDialog.ShowDialog())
                 {
+                    importing = true;
+                    disableInportWebcamButtons();
+                    disableContextMenus();
+
                     outputVideoName = metadataDialog.titleTextBox.Text;
                     targetVideoPath = metadataDialog.TargetVideoPath;
 
@@ -1389,7 +1400,9 @@ namespace MireNia
             importVideoFilePath = info.Video.VideoPath;
 
             ImportVideoMetadataControl metadataDialog = new ImportVideoMetadataControl();
-            metadataDialog.ShowDialog();
+            // Cancelling the dialog keeps the clip where the webcam left it.
+            if (metadataDialog.ShowDialog() != true)
+                return;
 
             targetVideoPath = metadataDialog.TargetVideoPath;
             
