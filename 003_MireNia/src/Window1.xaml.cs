@@ -109,6 +109,7 @@ using Facebook;
 
         private void Window1_Loaded(object sender, RoutedEventArgs e)
         {
+            videoLinq = VideoLinq.GetVideoLinq();
         }
 
         /// <summary>
@@ -375,6 +376,9 @@ using Facebook;
             if (bEncodeFailed)
             {
                 System.Windows.Forms.MessageBox.Show("Could not import video. \nVideo codec is not installed in this computer");
+                enableImportWebcamButtons();
+                enableContextMenus();
+                importing = false;
             }
             else
             {
@@ -467,6 +471,8 @@ using Facebook;
                 System.Windows.Forms.MessageBox.Show("Couldn't Initialize converter object\n" + ex.Message);
                 System.Windows.Forms.MessageBox.Show("stack \n" + ex.StackTrace);
                 bEncodeFailed = true;
+                // The worker is not started on this path, so its completion handler is run here.
+                encodeThread_RunWorkerCompleted(encodeThread, null);
             }
         }
 
@@ -512,8 +518,8 @@ using Facebook;
         
 
         /// <summary>
-        /// The import controls stay disabled once a file is chosen. They are turned back on in
-        /// _processThumbnail_Stopped.
+        /// The import controls stay disabled once a file is chosen and its details are saved. They
+        /// are turned back on in _processThumbnail_Stopped.
         /// </summary>
         private void ImportFileButton_Click(object sender, RoutedEventArgs e)
         {
@@ -525,15 +531,15 @@ using Facebook;
             if (openFileDlg.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
 
-                importing = true;
-                disableInportWebcamButtons();
-                disableContextMenus();
                 importVideoFilePath = openFileDlg.FileName;
 
                 ImportVideoMetadataControl newImport = new ImportVideoMetadataControl();
                 newImport.SourceVideoPath = importVideoFilePath;
                 if (newImport.ShowDialog() == true)
                 {
+                    importing = true;
+                    disableInportWebcamButtons();
+                    disableContextMenus();
                     outputVideoName = newImport.Title;
                     targetVideoPath = newImport.TargetVideoPath;  
                     thumbnailPath = newImport.ThumbnailPath;
@@ -697,7 +703,14 @@ using Facebook;
             importVideoFilePath = newVideo.Video.VideoPath;
 
             ImportVideoMetadataControl importWebcamMetadata = new ImportVideoMetadataControl();
-            importWebcamMetadata.ShowDialog();
+            // Cancelling the dialog keeps the clip where the webcam left it.
+            if (importWebcamMetadata.ShowDialog() != true)
+            {
+                enableImportWebcamButtons();
+                enableContextMenus();
+                importing = false;
+                return;
+            }
             
             targetVideoPath = importWebcamMetadata.TargetVideoPath;
             thumbnailPath = importWebcamMetadata.ThumbnailPath;
