@@ -245,7 +245,7 @@ namespace MireNia
         void endThumb_DragCompleted(object sender, DragCompletedEventArgs e)
         {
             TimeSpan ts = new TimeSpan(0, 0, 0, 0, (int)playerControl.EndSlider.Value);
-            playerControl.PositionSlider.SelectionEnd = playerControl.EndSlider.Value;
+            playerControl.PositionSlider.SelectionEnd = playerControl.EndSlider.Value * previewPlayer.NaturalDuration.TimeSpan.TotalMilliseconds / 100;
             // Start and end sliders run from 0 to 100 as a percentage of the clip, while StartTrim
             // and EndTrim are kept in 100-nanosecond ticks, which is why the value is multiplied
             // by 10000 (ticks per millisecond). Example: slider 25 on a 120000 ms clip gives 25 *
@@ -275,7 +275,7 @@ namespace MireNia
         void startThumb_DragCompleted(object sender, DragCompletedEventArgs e)
         {
             TimeSpan ts = new TimeSpan(0, 0, 0, 0, (int)playerControl.StartSlider.Value);
-            playerControl.PositionSlider.SelectionStart = playerControl.StartSlider.Value;
+            playerControl.PositionSlider.SelectionStart = playerControl.StartSlider.Value * previewPlayer.NaturalDuration.TimeSpan.TotalMilliseconds / 100;
             // Both trim points are recomputed from both sliders on every drag, so the stored
             // values always match what the sliders currently show.
             StartTrim = Convert.ToInt64(playerControl.StartSlider.Value * 10000 * previewPlayer.NaturalDuration.TimeSpan.TotalMilliseconds / 100);
@@ -297,9 +297,9 @@ namespace MireNia
         /// <param name="e"></param>
         void previewPlayer_MediaOpened(object sender, RoutedEventArgs e)
         {
-            // Changing the size for full screen or back sets isWindowResizing and never clears it.
-            // After that, a later MediaOpened skips this setup, so the timer and the volume
-            // handler are not created or attached a second time.
+            // Changing the size for full screen or back sets isWindowResizing; only openVideo
+            // clears it. Until then a later MediaOpened skips this setup, so the timer and the
+            // volume handler are not created or attached a second time.
             if (!isWindowResizing)
             {
                 if (previewPlayer.NaturalDuration.HasTimeSpan)
@@ -319,6 +319,9 @@ namespace MireNia
                     }
                 }
                 playerControl.PositionSlider.IsEnabled = previewPlayer.IsLoaded;
+                // The previous clip's timer is stopped before it is replaced.
+                if (timer != null)
+                    timer.Stop();
                 timer = new DispatcherTimer();
                 // The timer ticks every 1 ms, so the position slider and the end-point check
                 // follow playback as closely as the dispatcher allows.
@@ -329,6 +332,7 @@ namespace MireNia
                 previewPlayer.Play();
                 timer.Start();
                 previewPlayer.Pause();
+                this.playerControl.volume.ValueChanged -= new RoutedPropertyChangedEventHandler<Double>(volume_ValueChanged);
                 this.playerControl.volume.ValueChanged += new RoutedPropertyChangedEventHandler<Double>(volume_ValueChanged);
                 // Setting the volume after the handler is attached makes volume_ValueChanged run
                 // at once with 0.5, so the player volume follows the slider from the start.
@@ -366,10 +370,10 @@ namespace MireNia
                
                 // Playback stops once it reaches the end point, given as the percentage on
                 // EndSlider converted to milliseconds. This keeps the preview inside the chosen
-                // segment. IsPlaying is not reset here, so the next PlayStopVideo call takes the
-                // pause branch first.
+                // segment. IsPlaying is reset too, so the next PlayStopVideo call plays again.
                 if (previewPlayer.Position.TotalMilliseconds >= playerControl.EndSlider.Value * previewPlayer.NaturalDuration.TimeSpan.TotalMilliseconds / 100)
                 {
+                    IsPlaying = false;
                     previewPlayer.Pause();
                     timer.Stop();
                     playerControl.PlayButton.IsChecked = false;
@@ -407,8 +411,9 @@ namespace MireNia
                     int position = (int)playerControl.PositionSlider.Value;
                     TimeSpan newposition = new TimeSpan(0, 0, 0, 0, position);
                     previewPlayer.Position = newposition;
-                    previewPlayer.Pause();
+                    // Play then Pause shows the frame at the new position and stays paused.
                     previewPlayer.Play();
+                    previewPlayer.Pause();
                 }
             }
         }
@@ -423,7 +428,8 @@ namespace MireNia
                 previewPlayer.Close();
             }
             // Any earlier media is closed first, so the new source opens fresh and raises
-            // MediaOpened again.
+            // MediaOpened again, which sets it up even after a full screen change.
+            isWindowResizing = false;
             previewPlayer.Source = source;
             previewPlayer.Pause();
             playerImage.Visibility = System.Windows.Visibility.Hidden;
