@@ -23,13 +23,14 @@ namespace MireNia
         public List<string> Tags
         {
             get { return tags; }
-            // An empty list stores "None". Otherwise each tag is appended followed by a comma, so
-            // {"a","b"} gives "a,b," with a trailing comma.
+            // An empty list stores "None". Otherwise the text is rebuilt with each tag followed by
+            // a comma, so {"a","b"} gives "a,b," with a trailing comma.
             set 
             {
                 tags = value;
                 if (tags.Count > 0)
                 {
+                    commaSeparatedTags = "";
                     foreach (string s in tags)
                     {
                         commaSeparatedTags += s;
@@ -55,6 +56,7 @@ namespace MireNia
                 uploadedTo = value;
                 if (uploadedTo.Count > 0)
                 {
+                    commaSeparatedDestinations = "";
                     foreach (string s in uploadedTo)
                     {
                         commaSeparatedDestinations += s;

@@ -25,8 +25,9 @@ namespace MireNia
             set
             {
                 tags = value;
-                // Each assignment appends to the existing string, so setting Tags twice repeats
-                // tags; null throws here, and the string ends with ", ".
+                // Each assignment rebuilds the string; null throws here, and the string ends
+                // with ", ".
+                CommaSeparatedTags = "";
                 foreach (var tag in tags)
                 {
                     CommaSeparatedTags += tag + ", ";
