@@ -256,7 +256,7 @@ namespace MyActiveXLib
         /// Called from Dispose: every sink still advised is unadvised and the connection point is
         /// released.
         /// </summary>
-        public void Finalize()
+        public void UnadviseAll()
         {
             System.Threading.Monitor.Enter(this);
             try
@@ -289,7 +289,7 @@ namespace MyActiveXLib
 
         public void Dispose()
         {
-            Finalize();
+            UnadviseAll();
             System.GC.SuppressFinalize(this);
         }
     }
