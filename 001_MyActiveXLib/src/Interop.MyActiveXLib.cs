@@ -162,12 +162,10 @@ namespace MyActiveXLib
 
         private void Init()
         {
-            System.Runtime.InteropServices.ComTypes.IConnectionPoint tmpConnectionPoint = null;
             // This IID must match the Guid on _DMyActiveXEvents; FindConnectionPoint looks up the
             // source interface by it.
             System.Guid tmpIID = new System.Guid("78099343-A8FF-4867-A537-06F31034F22B");
-            m_ConnectionPointContainer.FindConnectionPoint(ref tmpIID, out tmpConnectionPoint);
-            m_ConnectionPoint = tmpConnectionPoint;
+            m_ConnectionPointContainer.FindConnectionPoint(ref tmpIID, out m_ConnectionPoint);
             m_aEventSinkHelpers = new System.Collections.ArrayList();
         }
 
@@ -185,11 +183,9 @@ namespace MyActiveXLib
                     Init();
                 }
                 _DMyActiveXEvents_SinkHelper helper = new _DMyActiveXEvents_SinkHelper();
-                int cookie = 0;
                 // Each subscriber gets its own sink and its own Advise call; the returned cookie
                 // is the only key Unadvise accepts, so it is stored on the helper.
-                m_ConnectionPoint.Advise(helper, out cookie);
-                helper.m_dwCookie = cookie;
+                m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
                 // The delegate is set after Advise, so an event raised before this line reaches a
                 // sink with no delegate and is dropped by the null check in ParameterLoaded.
                 helper.m_ParameterLoadedDelegate = handler;
