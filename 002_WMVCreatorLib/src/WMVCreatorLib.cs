@@ -42,7 +42,7 @@ namespace WMVCreatorLib
 	/// Dispatch-only interface, so the native side raises these events by DispId through
 	/// IDispatch.Invoke. The DispIds must match what the component fires.
 	/// </summary>
-	[ComImport, TypeLibType((short)4096), InterfaceType((short)2), Guid("4A79B56A-8C4D-438E-A5B7-B9055841893A")]
+	[ComImport, TypeLibType(TypeLibTypeFlags.FDispatchable), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("4A79B56A-8C4D-438E-A5B7-B9055841893A")]
 	public interface _IWMVCreatorObjEvents
 	{
 		[DispId(1)]
@@ -63,7 +63,7 @@ namespace WMVCreatorLib
 	/// The .NET events over _IWMVCreatorObjEvents; subscribing advises a sink through the event
 	/// provider.
 	/// </summary>
-	[ComVisible(false), TypeLibType((short)16), ComEventInterface(typeof(_IWMVCreatorObjEvents), typeof(_IWMVCreatorObjEvents_EventProvider))]
+	[ComVisible(false), TypeLibType(TypeLibTypeFlags.FHidden), ComEventInterface(typeof(_IWMVCreatorObjEvents), typeof(_IWMVCreatorObjEvents_EventProvider))]
 	public interface _IWMVCreatorObjEvents_Event
 	{
 		event _IWMVCreatorObjEvents_OnAboutToRunEventHandler OnAboutToRun;
@@ -76,7 +76,7 @@ namespace WMVCreatorLib
 	/// IUnknown-based vtable interface. Slot order follows declaration order, and the inherited
 	/// members count first.
 	/// </summary>
-	[ComImport, Guid("0000000C-0000-0000-C000-000000000046"), InterfaceType((short)1)]
+	[ComImport, Guid("0000000C-0000-0000-C000-000000000046"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
 	public interface IStream : ISequentialStream
 	{
 		/// <summary>
@@ -96,7 +96,7 @@ namespace WMVCreatorLib
 		void Clone([MarshalAs(UnmanagedType.Interface)] out IStream ppstm);
 	}
 
-	[ComImport, Guid("0C733A30-2A1C-11CE-ADE5-00AA0044773D"), InterfaceType((short)1)]
+	[ComImport, Guid("0C733A30-2A1C-11CE-ADE5-00AA0044773D"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
 	public interface ISequentialStream
 	{
 		void RemoteRead(out byte pv, [In] uint cb, out uint pcbRead);
@@ -107,7 +107,7 @@ namespace WMVCreatorLib
 	/// The source-interface list is a string of type names ended by a double null character. The
 	/// event plumbing uses it to find the provider for _IWMVCreatorObjEvents.
 	/// </summary>
-	[ComImport, TypeLibType((short)34), ClassInterface((short)0), Guid("08F9E5A7-08F6-44FE-9291-016AF4EEE756"), ComSourceInterfaces("WMVCreatorLib._IWMVCreatorObjEvents\0\0")]
+	[ComImport, TypeLibType(TypeLibTypeFlags.FCanCreate | TypeLibTypeFlags.FControl), ClassInterface(ClassInterfaceType.None), Guid("08F9E5A7-08F6-44FE-9291-016AF4EEE756"), ComSourceInterfaces("WMVCreatorLib._IWMVCreatorObjEvents\0\0")]
 	public class WMVCreatorObjClass : IWMVCreatorObj, WMVCreatorObj, _IWMVCreatorObjEvents_Event
 	{
 		[DispId(1)]
@@ -171,7 +171,7 @@ namespace WMVCreatorLib
 		public virtual extern event _IWMVCreatorObjEvents_Fire_OnProgressEventHandler Fire_OnProgress;
 	}
 
-	[ComImport, TypeLibType((short)4288), InterfaceType((short)2), Guid("21D5CEA3-6298-450F-ABBD-F5566CD57CBE")]
+	[ComImport, TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FNonExtensible | TypeLibTypeFlags.FDispatchable), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("21D5CEA3-6298-450F-ABBD-F5566CD57CBE")]
 	public interface IWMVCreatorObj
 	{
 		[DispId(1)]
@@ -226,7 +226,7 @@ namespace WMVCreatorLib
 		int OverlayLogo { [param: In] set; }
 	}
 
-	[ComImport, TypeLibType((short)2), Guid("E6D6B1A3-E7F9-495B-BB7B-9720F47F49A2"), ClassInterface((short)0)]
+	[ComImport, TypeLibType(TypeLibTypeFlags.FCanCreate), Guid("E6D6B1A3-E7F9-495B-BB7B-9720F47F49A2"), ClassInterface(ClassInterfaceType.None)]
 	public class WMVCodecClass : IWMVCodec, WMVCodec
 	{
 		[DispId(18)]
@@ -236,7 +236,7 @@ namespace WMVCreatorLib
 		public virtual extern void LoadCodecFormats();
 	}
 
-	[ComImport, TypeLibType((short)4288), InterfaceType((short)2), Guid("EB8A1C61-12BB-4743-A0A7-26E988A6737D")]
+	[ComImport, TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FNonExtensible | TypeLibTypeFlags.FDispatchable), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), Guid("EB8A1C61-12BB-4743-A0A7-26E988A6737D")]
 	public interface IWMVCodec
 	{
 		[DispId(18)]
@@ -246,7 +246,7 @@ namespace WMVCreatorLib
 		void LoadCodecFormats();
 	}
 
-	[ComImport, ClassInterface((short)0), Guid("025ACABD-0116-495C-A72A-965D28E9B5E6"), TypeLibType((short)2)]
+	[ComImport, ClassInterface(ClassInterfaceType.None), Guid("025ACABD-0116-495C-A72A-965D28E9B5E6"), TypeLibType(TypeLibTypeFlags.FCanCreate)]
 	public class WMVProfileClass : IWMVProfile, WMVProfile
 	{
 		[DispId(16)]
@@ -292,7 +292,7 @@ namespace WMVCreatorLib
 		public virtual extern bool Seekable { [param: In] set; }
 	}
 
-	[ComImport, Guid("DF9B686E-1B46-4253-8198-32ACE3DA530F"), TypeLibType((short)4288), InterfaceType((short)2)]
+	[ComImport, Guid("DF9B686E-1B46-4253-8198-32ACE3DA530F"), TypeLibType(TypeLibTypeFlags.FDual | TypeLibTypeFlags.FNonExtensible | TypeLibTypeFlags.FDispatchable), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
 	public interface IWMVProfile
 	{
 		[DispId(16)]
