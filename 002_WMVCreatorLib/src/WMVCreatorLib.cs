@@ -442,33 +442,13 @@ namespace WMVCreatorLib
 		/// </summary>
 		private void Init()
 		{
-			IConnectionPoint connectionPoint = null;
 			// This IID selects which connection point the container hands back. It must identify
 			// the event interface that the sink implements.
-			Guid guid = new Guid(new byte[]
-			{
-				106,
-				181,
-				121,
-				74,
-				77,
-				140,
-				142,
-				67,
-				165,
-				183,
-				185,
-				5,
-				88,
-				65,
-				137,
-				58
-			});
+			Guid guid = typeof(_IWMVCreatorObjEvents).GUID;
 
 			// If the component exposes no such connection point, this throws and the subscription
 			// fails.
-			m_ConnectionPointContainer.FindConnectionPoint(ref guid, out connectionPoint);
-			m_ConnectionPoint = (IConnectionPoint)connectionPoint;
+			m_ConnectionPointContainer.FindConnectionPoint(ref guid, out m_ConnectionPoint);
 			// The list keeps each sink reachable and its cookie on record for as long as the
 			// subscription lasts.
 			m_aEventSinkHelpers = new ArrayList();
@@ -483,19 +463,17 @@ namespace WMVCreatorLib
 				if (m_ConnectionPoint == null)
 					Init();
 
-				_IWMVCreatorObjEvents_SinkHelper _IWMVCreatorObjEvents_SinkHelper = new _IWMVCreatorObjEvents_SinkHelper();
-				int num = 0;
+				_IWMVCreatorObjEvents_SinkHelper helper = new _IWMVCreatorObjEvents_SinkHelper();
 
 				// Advise runs before the handler is assigned, so events that arrive in between
 				// reach a sink with no delegate, and the sink ignores them. Each subscription
 				// advises separately, so the native side calls every sink on its own.
-				m_ConnectionPoint.Advise(_IWMVCreatorObjEvents_SinkHelper, out num);
-				_IWMVCreatorObjEvents_SinkHelper.m_dwCookie = num;
-				_IWMVCreatorObjEvents_SinkHelper.m_OnAboutToRunDelegate = handler;
+				m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
+				helper.m_OnAboutToRunDelegate = handler;
 
 				// Subscribing the same handler twice adds two sinks, and the handler then runs
 				// twice for each event.
-				m_aEventSinkHelpers.Add(_IWMVCreatorObjEvents_SinkHelper);
+				m_aEventSinkHelpers.Add(helper);
 			}
 		}
 
@@ -515,13 +493,13 @@ namespace WMVCreatorLib
 
 					for (int i = 0; i < count; i++)
 					{
-						_IWMVCreatorObjEvents_SinkHelper _IWMVCreatorObjEvents_SinkHelper = (_IWMVCreatorObjEvents_SinkHelper)m_aEventSinkHelpers[i];
+						_IWMVCreatorObjEvents_SinkHelper helper = (_IWMVCreatorObjEvents_SinkHelper)m_aEventSinkHelpers[i];
 						// Delegate equality compares the target and the method, so a new delegate
 						// over the same method still matches.
-						if (_IWMVCreatorObjEvents_SinkHelper.m_OnAboutToRunDelegate != null && _IWMVCreatorObjEvents_SinkHelper.m_OnAboutToRunDelegate.Equals(handler))
+						if (helper.m_OnAboutToRunDelegate != null && helper.m_OnAboutToRunDelegate.Equals(handler))
 						{
 							m_aEventSinkHelpers.RemoveAt(i);
-							m_ConnectionPoint.Unadvise(_IWMVCreatorObjEvents_SinkHelper.m_dwCookie);
+							m_ConnectionPoint.Unadvise(helper.m_dwCookie);
 
 							// The count was taken before RemoveAt, so 1 here means the list is now
 							// empty. The connection point is released and both fields are reset so
@@ -547,14 +525,12 @@ namespace WMVCreatorLib
 				if (m_ConnectionPoint == null)
 					Init();
 
-				_IWMVCreatorObjEvents_SinkHelper _IWMVCreatorObjEvents_SinkHelper = new _IWMVCreatorObjEvents_SinkHelper();
-				int num = 0;
+				_IWMVCreatorObjEvents_SinkHelper helper = new _IWMVCreatorObjEvents_SinkHelper();
 
-				m_ConnectionPoint.Advise(_IWMVCreatorObjEvents_SinkHelper, out num);
-				_IWMVCreatorObjEvents_SinkHelper.m_dwCookie = num;
-				_IWMVCreatorObjEvents_SinkHelper.m_OnCompleteDelegate = handler;
+				m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
+				helper.m_OnCompleteDelegate = handler;
 
-				m_aEventSinkHelpers.Add(_IWMVCreatorObjEvents_SinkHelper);
+				m_aEventSinkHelpers.Add(helper);
 			}
 		}
 
@@ -568,11 +544,11 @@ namespace WMVCreatorLib
 
 					for (int i = 0; i < count; i++)
 					{
-						_IWMVCreatorObjEvents_SinkHelper _IWMVCreatorObjEvents_SinkHelper = (_IWMVCreatorObjEvents_SinkHelper)m_aEventSinkHelpers[i];
-						if (_IWMVCreatorObjEvents_SinkHelper.m_OnCompleteDelegate != null && _IWMVCreatorObjEvents_SinkHelper.m_OnCompleteDelegate.Equals(handler))
+						_IWMVCreatorObjEvents_SinkHelper helper = (_IWMVCreatorObjEvents_SinkHelper)m_aEventSinkHelpers[i];
+						if (helper.m_OnCompleteDelegate != null && helper.m_OnCompleteDelegate.Equals(handler))
 						{
 							m_aEventSinkHelpers.RemoveAt(i);
-							m_ConnectionPoint.Unadvise(_IWMVCreatorObjEvents_SinkHelper.m_dwCookie);
+							m_ConnectionPoint.Unadvise(helper.m_dwCookie);
 
 							if (count == 1)
 							{
@@ -595,14 +571,12 @@ namespace WMVCreatorLib
 				if (m_ConnectionPoint == null)
 					Init();
 
-				_IWMVCreatorObjEvents_SinkHelper _IWMVCreatorObjEvents_SinkHelper = new _IWMVCreatorObjEvents_SinkHelper();
-				int num = 0;
+				_IWMVCreatorObjEvents_SinkHelper helper = new _IWMVCreatorObjEvents_SinkHelper();
 
-				m_ConnectionPoint.Advise(_IWMVCreatorObjEvents_SinkHelper, out num);
-				_IWMVCreatorObjEvents_SinkHelper.m_dwCookie = num;
-				_IWMVCreatorObjEvents_SinkHelper.m_OnErrorDelegate = handler;
+				m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
+				helper.m_OnErrorDelegate = handler;
 
-				m_aEventSinkHelpers.Add(_IWMVCreatorObjEvents_SinkHelper);
+				m_aEventSinkHelpers.Add(helper);
 			}
 		}
 
@@ -616,11 +590,11 @@ namespace WMVCreatorLib
 
 					for (int i = 0; i < count; i++)
 					{
-						_IWMVCreatorObjEvents_SinkHelper _IWMVCreatorObjEvents_SinkHelper = (_IWMVCreatorObjEvents_SinkHelper)m_aEventSinkHelpers[i];
-						if (_IWMVCreatorObjEvents_SinkHelper.m_OnErrorDelegate != null && _IWMVCreatorObjEvents_SinkHelper.m_OnErrorDelegate.Equals(handler))
+						_IWMVCreatorObjEvents_SinkHelper helper = (_IWMVCreatorObjEvents_SinkHelper)m_aEventSinkHelpers[i];
+						if (helper.m_OnErrorDelegate != null && helper.m_OnErrorDelegate.Equals(handler))
 						{
 							m_aEventSinkHelpers.RemoveAt(i);
-							m_ConnectionPoint.Unadvise(_IWMVCreatorObjEvents_SinkHelper.m_dwCookie);
+							m_ConnectionPoint.Unadvise(helper.m_dwCookie);
 
 							if (count == 1)
 							{
@@ -643,14 +617,12 @@ namespace WMVCreatorLib
 				if (m_ConnectionPoint == null)
 					Init();
 
-				_IWMVCreatorObjEvents_SinkHelper _IWMVCreatorObjEvents_SinkHelper = new _IWMVCreatorObjEvents_SinkHelper();
-				int num = 0;
+				_IWMVCreatorObjEvents_SinkHelper helper = new _IWMVCreatorObjEvents_SinkHelper();
 
-				m_ConnectionPoint.Advise(_IWMVCreatorObjEvents_SinkHelper, out num);
-				_IWMVCreatorObjEvents_SinkHelper.m_dwCookie = num;
-				_IWMVCreatorObjEvents_SinkHelper.m_Fire_OnProgressDelegate = handler;
+				m_ConnectionPoint.Advise(helper, out helper.m_dwCookie);
+				helper.m_Fire_OnProgressDelegate = handler;
 
-				m_aEventSinkHelpers.Add(_IWMVCreatorObjEvents_SinkHelper);
+				m_aEventSinkHelpers.Add(helper);
 			}
 		}
 
@@ -664,11 +636,11 @@ namespace WMVCreatorLib
 
 					for (int i = 0; i < count; i++)
 					{
-						_IWMVCreatorObjEvents_SinkHelper _IWMVCreatorObjEvents_SinkHelper = (_IWMVCreatorObjEvents_SinkHelper)m_aEventSinkHelpers[i];
-						if (_IWMVCreatorObjEvents_SinkHelper.m_Fire_OnProgressDelegate != null && _IWMVCreatorObjEvents_SinkHelper.m_Fire_OnProgressDelegate.Equals(handler))
+						_IWMVCreatorObjEvents_SinkHelper helper = (_IWMVCreatorObjEvents_SinkHelper)m_aEventSinkHelpers[i];
+						if (helper.m_Fire_OnProgressDelegate != null && helper.m_Fire_OnProgressDelegate.Equals(handler))
 						{
 							m_aEventSinkHelpers.RemoveAt(i);
-							m_ConnectionPoint.Unadvise(_IWMVCreatorObjEvents_SinkHelper.m_dwCookie);
+							m_ConnectionPoint.Unadvise(helper.m_dwCookie);
 
 							if (count == 1)
 							{
@@ -718,8 +690,8 @@ namespace WMVCreatorLib
 			{
 				if (m_ConnectionPoint != null)
 				{
-					foreach (_IWMVCreatorObjEvents_SinkHelper _IWMVCreatorObjEvents_SinkHelper in m_aEventSinkHelpers)
-						m_ConnectionPoint.Unadvise(_IWMVCreatorObjEvents_SinkHelper.m_dwCookie);
+					foreach (_IWMVCreatorObjEvents_SinkHelper helper in m_aEventSinkHelpers)
+						m_ConnectionPoint.Unadvise(helper.m_dwCookie);
 
 					Marshal.ReleaseComObject(m_ConnectionPoint);
 					m_ConnectionPoint = null;
