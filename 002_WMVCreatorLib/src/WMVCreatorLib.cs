@@ -406,22 +406,22 @@ namespace WMVCreatorLib
 				m_OnCompleteDelegate();
 		}
 
-		public void OnError(int a, string b)
+		public void OnError(int Number, string Message)
 		{
 			if (m_OnErrorDelegate != null)
-				m_OnErrorDelegate(a, b);
+				m_OnErrorDelegate(Number, Message);
 		}
 
 		/// <summary>
 		/// An out parameter must be assigned on every path, so 0 is returned when no handler is
 		/// attached.
 		/// </summary>
-		public void Fire_OnProgress(out double a)
+		public void Fire_OnProgress(out double Progress)
 		{
 			if (m_Fire_OnProgressDelegate != null)
-				m_Fire_OnProgressDelegate(out a);
+				m_Fire_OnProgressDelegate(out Progress);
 			else
-				a = 0;
+				Progress = 0;
 		}
 
 		internal _IWMVCreatorObjEvents_SinkHelper()
