@@ -684,7 +684,7 @@ namespace WMVCreatorLib
 		/// Called from Dispose: every sink still advised is unadvised and the connection point is
 		/// released.
 		/// </summary>
-		public void Finalize()
+		public void UnadviseAll()
 		{
 			lock (this)
 			{
@@ -713,11 +713,11 @@ namespace WMVCreatorLib
 		private IConnectionPoint m_ConnectionPoint;
 
 		/// <summary>
-		/// The finalizer runs here at once and is then suppressed, so cleanup happens only once.
+		/// UnadviseAll runs here at once, and finalization is then suppressed.
 		/// </summary>
 		public void Dispose()
 		{
-			Finalize();
+			UnadviseAll();
 			GC.SuppressFinalize(this);
 		}
 	}
