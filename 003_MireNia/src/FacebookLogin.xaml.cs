@@ -111,14 +111,14 @@ namespace MireNia
 
         private System.Windows.Forms.WebBrowser FacebookLoginBrowser;
 
-        private string dg;
+        private string authToken;
         /// <summary>
         /// Stays null until a navigation returns a successful OAuth result.
         /// </summary>
         public string AuthToken
         {
-            get { return dg; }
-            set { dg = value; }
+            get { return authToken; }
+            set { authToken = value; }
         }
 
         private void MainWindow_Loaded(object sender, RoutedEventArgs e)

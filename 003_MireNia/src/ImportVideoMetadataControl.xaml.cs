@@ -40,15 +40,15 @@ namespace MireNia
             }
         }
 
-        EventHandler ch;
+        EventHandler importVideoEvent;
         /// <summary>
-        /// Explicit add/remove over the private delegate ch, so only this class can raise the
+        /// Explicit add/remove over the private delegate importVideoEvent, so only this class can raise the
         /// event.
         /// </summary>
         public event EventHandler ImportVideoEvent
         {
-            add { ch += value; }
-            remove { ch -= value; }
+            add { importVideoEvent += value; }
+            remove { importVideoEvent -= value; }
         }
 
         /// <summary>
@@ -238,8 +238,8 @@ namespace MireNia
                 // after they return.
                 Visibility = Visibility.Hidden;
 
-                if (ch != null)
-                    ch(this, e);
+                if (importVideoEvent != null)
+                    importVideoEvent(this, e);
                 // Setting DialogResult also closes the window. This works only when the window was
                 // opened with ShowDialog.
                 this.DialogResult = true;

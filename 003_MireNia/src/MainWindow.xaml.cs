@@ -1445,7 +1445,7 @@ namespace MireNia
 
         /// <summary>
         /// Reads the signed-in user's uploaded videos into facebookVideos, then rebuilds the grid
-        /// through br() on the window's thread, since the upload's completion calls this off it.
+        /// through showFacebookVideos() on the window's thread, since the upload's completion calls this off it.
         /// </summary>
         private void GetFaceBookVideos()
         {
@@ -1467,7 +1467,7 @@ namespace MireNia
                 });
             }
 
-            Dispatcher.BeginInvoke(new Action(br));
+            Dispatcher.BeginInvoke(new Action(showFacebookVideos));
         }
 
         private bool LoginToFacebook()
@@ -2268,7 +2268,7 @@ namespace MireNia
         }
         #endregion
 
-        private void br()
+        private void showFacebookVideos()
         {
             // This rebuilds the Facebook grid and ends the busy state: menus on, importing
             // cleared, grid enabled.

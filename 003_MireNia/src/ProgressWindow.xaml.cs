@@ -48,8 +48,8 @@ namespace MireNia
             {
                 // The cast is guarded by the empty catch, so an unexpected value leaves the window
                 // as it is.
-                bool b = (bool)e.NewValue;
-                if (!b)
+                bool visible = (bool)e.NewValue;
+                if (!visible)
                     this.Visibility = Visibility.Collapsed;
             }
             catch { }

@@ -198,7 +198,7 @@ namespace MireNia
             IsPlaying = false;
             previewPlayer.Pause();
             playerControl.PlayButton.IsChecked = false;
-            // The timer is stopped while the thumb is held so timer1_Tick does not pull the slider
+            // The timer is stopped while the thumb is held so timer_Tick does not pull the slider
             // back to the playing position during a drag.
             timer.Stop();
             int position = (int)playerControl.PositionSlider.Value;
@@ -326,7 +326,7 @@ namespace MireNia
                 // The timer ticks every 1 ms, so the position slider and the end-point check
                 // follow playback as closely as the dispatcher allows.
                 timer.Interval = TimeSpan.FromMilliseconds(1);
-                timer.Tick += new EventHandler(timer1_Tick);
+                timer.Tick += new EventHandler(timer_Tick);
                 // Play then Pause loads the first frame so the preview shows a picture before the
                 // user presses play.
                 previewPlayer.Play();
@@ -361,7 +361,7 @@ namespace MireNia
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        void timer1_Tick(object sender, EventArgs e)
+        void timer_Tick(object sender, EventArgs e)
         {
             // The slider is moved to the player position on every tick.
             playerControl.PositionSlider.Value = previewPlayer.Position.TotalMilliseconds;

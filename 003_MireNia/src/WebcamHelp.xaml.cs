@@ -42,10 +42,10 @@ namespace MireNia
 
         private void FAQButton_Click(object sender, RoutedEventArgs e)
         {
-            string str = "http://dorbelor.example/faq.aspx";
+            string url = "http://dorbelor.example/faq.aspx";
             try
             {
-                Process.Start(str);
+                Process.Start(url);
             }
             catch (System.ComponentModel.Win32Exception win32ex)
             {

@@ -828,9 +828,9 @@ using Facebook;
                 { "source", video }
             };
 
-            object resul = fb.Post("me/feed", parameters);
+            object result = fb.Post("me/feed", parameters);
 
-            if (resul != null)
+            if (result != null)
             {
                 selectedVideo.Video.Uploaded = true;
                 // The destination is recorded before UpdateVideoEntry, so that both are saved

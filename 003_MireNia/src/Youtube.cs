@@ -176,7 +176,7 @@ namespace MireNia
 
         #endregion
         #region Upload Video
-        private void EnsureRU()
+        private void EnsureResumableUploader()
         {
 
             // Each upload creates a new uploader with new handlers, so progress and completion are
@@ -234,7 +234,7 @@ namespace MireNia
 
         public void UploadUserVideo(VideoItem video)
         {
-            EnsureRU();
+            EnsureResumableUploader();
 
             Video newVideo = new Video();
             newVideo.Title = video.Video.Title;
