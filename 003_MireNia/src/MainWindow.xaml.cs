@@ -513,7 +513,7 @@ namespace MireNia
                 // importing and the disabled menus mark a long operation as running. They are
                 // reset in uploadThread_RunWorkerCompleted.
                 importing = true;
-                disableInportWebcamButtons();
+                disableImportWebcamButtons();
                 disableContextMenus();
                 uploadThread.RunWorkerAsync();
             }
@@ -995,10 +995,10 @@ namespace MireNia
         /// <param name="videoItem"></param>
         /// <param name="importVideoFilePath"></param>
         /// <param name="targetVideoPath"></param>
-        /// <param name="segementStart"></param>
+        /// <param name="segmentStart"></param>
         /// <param name="segmentEnd"></param>
         
-        private void EncodeVideo(VideoItem videoItem, string importVideoFilePath, string targetVideoPath, long segementStart, long segmentEnd)
+        private void EncodeVideo(VideoItem videoItem, string importVideoFilePath, string targetVideoPath, long segmentStart, long segmentEnd)
         {
             // newVideo is the item that encodeThread_RunWorkerCompleted later saves or deletes. It
             // has to be set before the worker starts.
@@ -1017,7 +1017,7 @@ namespace MireNia
                 converter.CreateWMVProfile();
                 converter.encodeComplete += new EventHandler(videoConverter_encodeComplete);
                 converter.encodeError += new EventHandler(videoConverter_encodeError);
-                converter.StartSegment = segementStart;
+                converter.StartSegment = segmentStart;
                 converter.EndSegment = segmentEnd;
                 converter.ConvertToWMV(importVideoFilePath, targetVideoPath);
 
@@ -1121,7 +1121,7 @@ namespace MireNia
                 if ((bool)metadataDialog.ShowDialog())
                 {
                     importing = true;
-                    disableInportWebcamButtons();
+                    disableImportWebcamButtons();
                     disableContextMenus();
 
                     outputVideoName = metadataDialog.titleTextBox.Text;
@@ -1174,7 +1174,7 @@ namespace MireNia
             if ((bool)metadataDialog.ShowDialog())
             {
                 importing = true;
-                disableInportWebcamButtons();
+                disableImportWebcamButtons();
                 disableContextMenus();
 
                 outputVideoName = metadataDialog.Title;
@@ -1376,7 +1376,7 @@ namespace MireNia
         private void RecordButton_Click(object sender, RoutedEventArgs e)
         {
             importing = true;
-            disableInportWebcamButtons();
+            disableImportWebcamButtons();
             disableContextMenus();
             webcamCaptureWindow = new AxHostUI();
             webcamCaptureWindow.RecordingCompleteEvent += new RecordingCompleteEventHandler(webcamCaptureWindow_RecordingCompleteEvent);
@@ -1944,7 +1944,7 @@ namespace MireNia
         #endregion
 
         #region generic enable / disable functions
-        public void disableInportWebcamButtons()
+        public void disableImportWebcamButtons()
         {
         }
 

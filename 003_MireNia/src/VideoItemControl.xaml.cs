@@ -233,7 +233,7 @@ namespace MireNia
             set
             {
                 ytVideoInfo = value;
-                ImageURL = ytVideoInfo.ThumnailUrl;
+                ImageURL = ytVideoInfo.ThumbnailUrl;
                 VideoTitle = ytVideoInfo.Title;
                 VideoPath = ytVideoInfo.EmbedUrl;
                 this.youTubeVideoObject = ytVideoInfo.YTVideoObject;

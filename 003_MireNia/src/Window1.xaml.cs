@@ -216,7 +216,7 @@ using Facebook;
             if (youTube.AuthenticateUser(userNameYouTube, passwordYouTube) == true)
             {
                 importing = true;
-                disableInportWebcamButtons();
+                disableImportWebcamButtons();
                 disableContextMenus();
                 uploadThread.RunWorkerAsync();
             }
@@ -442,7 +442,7 @@ using Facebook;
         /// ConvertToWMV and before the worker starts, because the worker's progress calculation
         /// divides by it.
         /// </summary>
-        private void EncodeVideo(VideoItem videoItem, string importVideoFilePath, string targetVideoPath, long segementStart, long segmentEnd)
+        private void EncodeVideo(VideoItem videoItem, string importVideoFilePath, string targetVideoPath, long segmentStart, long segmentEnd)
         {
             newVideo = videoItem;
             // This is reset on every encode. Otherwise a failure left over from an earlier import
@@ -456,7 +456,7 @@ using Facebook;
 
                 convertVideo.encodeComplete += new EventHandler(videoConverter_encodeComplete);
                 convertVideo.encodeError += new EventHandler(videoConverter_encodeError);
-                convertVideo.StartSegment = segementStart;
+                convertVideo.StartSegment = segmentStart;
                 convertVideo.EndSegment = segmentEnd;
 
                 convertVideo.ConvertToWMV(importVideoFilePath, targetVideoPath);
@@ -538,7 +538,7 @@ using Facebook;
                 if (newImport.ShowDialog() == true)
                 {
                     importing = true;
-                    disableInportWebcamButtons();
+                    disableImportWebcamButtons();
                     disableContextMenus();
                     outputVideoName = newImport.Title;
                     targetVideoPath = newImport.TargetVideoPath;  
@@ -571,7 +571,7 @@ using Facebook;
             if (newImport.ShowDialog() == true)
             {
                 importing = true;
-                disableInportWebcamButtons();
+                disableImportWebcamButtons();
                 disableContextMenus();
                 outputVideoName = newImport.Title;
                 targetVideoPath = newImport.TargetVideoPath;  
@@ -683,7 +683,7 @@ using Facebook;
         private void RecordButton_Click(object sender, RoutedEventArgs e)
         {
             importing = true;
-            disableInportWebcamButtons();
+            disableImportWebcamButtons();
             disableContextMenus();
             webcamCaptureWindow = new AxHostUI();
             webcamCaptureWindow.RecordingCompleteEvent +=new RecordingCompleteEventHandler(webcamCaptureWindow_RecordingCompleteEvent);
@@ -743,7 +743,7 @@ using Facebook;
         void GetFaceBookVideos()
         {
             importing = true;
-            disableInportWebcamButtons();
+            disableImportWebcamButtons();
             disableContextMenus();
 
             // Request api/me/videos/uploaded
@@ -895,7 +895,7 @@ using Facebook;
         {
         }
 
-        public void disableInportWebcamButtons()
+        public void disableImportWebcamButtons()
         {
         }
 

@@ -11,7 +11,7 @@ namespace MireNia
     /// </summary>
     public class YouTubeVideoInfo
     {
-        public String ThumnailUrl { get; set; }
+        public String ThumbnailUrl { get; set; }
         public String EmbedUrl { get; set; }
         public String Title { get; set; }
         public Video YTVideoObject { get; set; }

@@ -165,7 +165,7 @@ namespace MireNia
                 info = new YouTubeVideoInfo();
                 info.Title = entry.Title;
                 info.EmbedUrl = GetVideoURL(entry);
-                info.ThumnailUrl = GetVideoThumbnailURL(entry);
+                info.ThumbnailUrl = GetVideoThumbnailURL(entry);
                 info.YTVideoObject = entry;
                 info.Tags = GetVideoTags(entry);
 
