@@ -106,7 +106,7 @@ namespace MireNia
             this.Close();
         }
 
-        private void MainWindow_Loaded(object sender, RoutedEventArgs e)
+        private void DeleteConfirmationWindow_Loaded(object sender, RoutedEventArgs e)
         {
             WindowSetup();
         }
@@ -116,7 +116,7 @@ namespace MireNia
         {
             // Setup waits for Loaded because the template parts are not available inside the
             // constructor.
-            this.Loaded += new RoutedEventHandler(MainWindow_Loaded);
+            this.Loaded += new RoutedEventHandler(DeleteConfirmationWindow_Loaded);
             InitializeComponent();
           
         }

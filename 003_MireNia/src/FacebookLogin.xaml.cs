@@ -121,7 +121,7 @@ namespace MireNia
             set { authToken = value; }
         }
 
-        private void MainWindow_Loaded(object sender, RoutedEventArgs e)
+        private void FacebookLogin_Loaded(object sender, RoutedEventArgs e)
         {
             WindowSetup();
         }
@@ -131,7 +131,7 @@ namespace MireNia
         public FacebookLogin()
         {
 
-            this.Loaded += new RoutedEventHandler(MainWindow_Loaded);
+            this.Loaded += new RoutedEventHandler(FacebookLogin_Loaded);
             InitializeComponent();
 
             FacebookLoginBrowser = new System.Windows.Forms.WebBrowser();

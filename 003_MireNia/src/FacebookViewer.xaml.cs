@@ -130,7 +130,7 @@ namespace MireNia
         /// Template parts exist only once the template is applied, so the lookup runs in Loaded and
         /// not in the constructor.
         /// </summary>
-        private void MainWindow_Loaded(object sender, RoutedEventArgs e)
+        private void FacebookViewer_Loaded(object sender, RoutedEventArgs e)
         {
             WindowSetup();
         }
@@ -153,7 +153,7 @@ namespace MireNia
         {
             // Subscribed before InitializeComponent so the Loaded handler is in place before any
             // child is built.
-            this.Loaded += new System.Windows.RoutedEventHandler(MainWindow_Loaded);
+            this.Loaded += new System.Windows.RoutedEventHandler(FacebookViewer_Loaded);
             InitializeComponent();
         }
 

@@ -57,7 +57,7 @@ namespace MireNia
         /// </summary>
         public ImportVideoMetadataControl()
         {
-            this.Loaded += new RoutedEventHandler(MainWindow_Loaded);
+            this.Loaded += new RoutedEventHandler(ImportVideoMetadataControl_Loaded);
             InitializeComponent();
             newVideoItem = new VideoItem();
             newVideoItem.Video = new Videos();
@@ -170,7 +170,7 @@ namespace MireNia
             this.Close();
         }
 
-        private void MainWindow_Loaded(object sender, RoutedEventArgs e)
+        private void ImportVideoMetadataControl_Loaded(object sender, RoutedEventArgs e)
         {
 
             WindowSetup();

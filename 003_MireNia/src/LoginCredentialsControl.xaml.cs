@@ -113,7 +113,7 @@ namespace MireNia
             this.Close();
         }
 
-        private void MainWindow_Loaded(object sender, RoutedEventArgs e)
+        private void LoginCredentialsControl_Loaded(object sender, RoutedEventArgs e)
         {
             WindowSetup();
         }
@@ -124,7 +124,7 @@ namespace MireNia
         /// </summary>
         public LoginCredentialsControl()
         {
-            this.Loaded += MainWindow_Loaded;
+            this.Loaded += LoginCredentialsControl_Loaded;
             InitializeComponent();
         }
 

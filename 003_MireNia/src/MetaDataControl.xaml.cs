@@ -126,7 +126,7 @@ namespace MireNia
         /// <summary>
         /// Template parts only exist once the window is loaded, so setup waits for Loaded.
         /// </summary>
-        private void MainWindow_Loaded(object sender, RoutedEventArgs e)
+        private void MetaDataControl_Loaded(object sender, RoutedEventArgs e)
         {
             this.WindowSetup();
         }
@@ -136,7 +136,7 @@ namespace MireNia
         {
             // The Loaded handler is attached before InitializeComponent so it is in place before
             // the window can load.
-            this.Loaded += new RoutedEventHandler(MainWindow_Loaded);
+            this.Loaded += new RoutedEventHandler(MetaDataControl_Loaded);
             InitializeComponent();
         }
         #endregion Constructor

@@ -125,14 +125,14 @@ namespace MireNia
         /// <summary>
         /// The FindName lookups need the applied template, so setup waits for Loaded.
         /// </summary>
-        private void MainWindow_Loaded(object sender, RoutedEventArgs e)
+        private void PlayerWindow_Loaded(object sender, RoutedEventArgs e)
         {
             WindowSetup();
         }
         public PlayerWindow()
         {
             // Subscribed before InitializeComponent so Loaded is handled.
-            this.Loaded += new System.Windows.RoutedEventHandler(MainWindow_Loaded);
+            this.Loaded += new System.Windows.RoutedEventHandler(PlayerWindow_Loaded);
             InitializeComponent();
         }
     }

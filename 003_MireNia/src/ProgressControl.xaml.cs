@@ -72,14 +72,14 @@ namespace MireNia
             InitializeComponent();
             isStart = false;
 
-            this.Loaded += NewProgressBar_Loaded;
+            this.Loaded += ProgressControl_Loaded;
         }
 
         /// <summary>
         /// The storyboard is fetched on Loaded, after the resources exist. In indeterminate mode it
         /// animates, otherwise the bars show the current Value.
         /// </summary>
-        void NewProgressBar_Loaded(object sender, RoutedEventArgs e)
+        void ProgressControl_Loaded(object sender, RoutedEventArgs e)
         {
             ani1 = (Storyboard)this.Resources["ani1"];
             if (IsIndeterminate)

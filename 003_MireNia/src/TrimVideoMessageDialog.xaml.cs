@@ -129,7 +129,7 @@ namespace MireNia
         #region Control Event Handlers
 
 
-        private void MainWindow_Loaded(object sender, RoutedEventArgs e)
+        private void TrimVideoMessageDialog_Loaded(object sender, RoutedEventArgs e)
         {
             WindowSetup();
         }
@@ -143,7 +143,7 @@ namespace MireNia
         {          
             // Hooked before InitializeComponent, so WindowSetup runs once the template is
             // available.
-            Loaded += new RoutedEventHandler(MainWindow_Loaded);
+            Loaded += new RoutedEventHandler(TrimVideoMessageDialog_Loaded);
 
             InitializeComponent();
         }

@@ -122,7 +122,7 @@ namespace MireNia
         /// <summary>
         /// WindowLoaded時のイベント
         /// </summary>
-		private void MainWindow_Loaded(object sender, RoutedEventArgs e)
+		private void UploadDestinationControl_Loaded(object sender, RoutedEventArgs e)
 		{
 			WindowSetup();
 		}

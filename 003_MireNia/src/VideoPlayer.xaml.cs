@@ -153,7 +153,7 @@ namespace MireNia
         {
             this.Close();
         }
-        void MainWindow_Loaded(object sender, RoutedEventArgs e)
+        void VideoPlayer_Loaded(object sender, RoutedEventArgs e)
         {
             WindowSetup();
             playerControl.PlayButton.IsEnabled = false;
@@ -164,7 +164,7 @@ namespace MireNia
         {
             // The Loaded handler is attached before InitializeComponent so WindowSetup runs once
             // the template exists.
-            this.Loaded += new RoutedEventHandler(MainWindow_Loaded);
+            this.Loaded += new RoutedEventHandler(VideoPlayer_Loaded);
             InitializeComponent();
             playerControl.PositionSlider.IsEnabled = false;
             trimProgressControl.IsVisibleChanged += new DependencyPropertyChangedEventHandler(trimProgressControl_IsVisibleChanged);

@@ -28,7 +28,7 @@ namespace MireNia
         public YouTubeViewer()
         {
             InitializeComponent();
-            this.Loaded += new RoutedEventHandler(MainWindow_Loaded);
+            this.Loaded += new RoutedEventHandler(YouTubeViewer_Loaded);
         }
         
 
@@ -119,7 +119,7 @@ namespace MireNia
         /// Template parts are looked up here, not in the constructor, because the template is not
         /// yet applied during construction.
         /// </summary>
-        private void MainWindow_Loaded(object sender, RoutedEventArgs e)
+        private void YouTubeViewer_Loaded(object sender, RoutedEventArgs e)
         {
 
             WindowSetup();

@@ -126,7 +126,7 @@ namespace MireNia
 
         private YouTubeVideoInfo editedVideoItem;
 
-        private void MainWindow_Loaded(object sender, RoutedEventArgs e)
+        private void YouTubeMetadataControl_Loaded(object sender, RoutedEventArgs e)
         {
             WindowSetup();
         }
@@ -136,7 +136,7 @@ namespace MireNia
         {
             // Hooking Loaded before InitializeComponent is fine, since Loaded fires later once the
             // window enters the visual tree.
-            this.Loaded += new RoutedEventHandler(MainWindow_Loaded);
+            this.Loaded += new RoutedEventHandler(YouTubeMetadataControl_Loaded);
             InitializeComponent();
         }
 
