@@ -231,8 +231,7 @@ namespace MireNia
         {
             if (encodeError != null)
             {
-                EventArgs eError = new EventArgs();
-                encodeError(this, eError);
+                encodeError(this, new EventArgs());
                 throw new Exception("Encode Failed");
             }
         }
@@ -245,8 +244,7 @@ namespace MireNia
             // Completion is reported only to subscribers; nothing is stored on this object.
             if (encodeComplete != null)
             {
-                EventArgs eComplete = new EventArgs();
-                encodeComplete(this, eComplete);
+                encodeComplete(this, new EventArgs());
             }
         }
     }

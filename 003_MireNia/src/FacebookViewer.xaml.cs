@@ -168,12 +168,9 @@ namespace MireNia
                 if (this.videoUrl != value)
                 {
                     this.videoUrl = value;
-                    System.Text.StringBuilder ss = new System.Text.StringBuilder();
                     // facebookに埋め込み表示できるHTMLソース
-                    ss.Append(this.videoUrl);
-
                     // 動顔を再生できるようにしたHTMLソースを表示する
-                    this.browser.NavigateToString(ss.ToString());
+                    this.browser.NavigateToString(this.videoUrl);
                 }
             }
         }

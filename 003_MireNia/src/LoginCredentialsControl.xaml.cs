@@ -146,10 +146,8 @@ namespace MireNia
                 string caption = "YouTube Login";
                 MessageBoxButton button = MessageBoxButton.OK;
                 MessageBoxImage icon = MessageBoxImage.Warning;
-                MessageBoxResult result;
-
                 // Display message box
-                result = MessageBox.Show(messageBoxText, caption, button, icon);
+                MessageBox.Show(messageBoxText, caption, button, icon);
             }
             else
             {

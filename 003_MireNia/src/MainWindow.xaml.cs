@@ -980,9 +980,9 @@ namespace MireNia
                     // rounded to a whole percent. Example: position 90 of a 300 second clip gives
                     // 100 * 90 / 300 = 30. When the length is unknown, 300 seconds is assumed, so
                     // a clip longer than that can report more than 100.
-                    int status = System.Convert.ToInt32((double)100 * (converter.EncodePosition / videoDuration));
+                    int status = System.Convert.ToInt32(100 * (converter.EncodePosition / videoDuration));
                                            
-                    encodeThread.ReportProgress(Convert.ToInt32(status));
+                    encodeThread.ReportProgress(status);
                 }
 
             }
@@ -1225,7 +1225,6 @@ namespace MireNia
             player.Top = this.Top + this.Height / 2 - player.Height / 2;
             player.Left = this.Left + this.Width / 2 - player.Width / 2;
             player.TrimEvent += new VideoPlayer.TrimEventHandler(Player_TrimEvent);
-            string thumbPath = e.Info.Video.ThumbPath;
             Uri uri = new Uri(e.Info.Video.VideoPath);            
             player.openVideo(uri);
             player.Closed += new EventHandler(Player_Closed);
@@ -1587,13 +1586,8 @@ namespace MireNia
 
             fbUpload.PostCompleted += (o, args) =>
             {
-                var userState = args.UserState;
-                var index = args.GetHashCode();
-
                 if (args.Cancelled)
                 {
-                    var error = args.Error;
-
                     GetFaceBookVideos();
                 }
                 else if (args.Error != null)
@@ -1786,7 +1780,7 @@ namespace MireNia
             var parameters = new Dictionary<string, object> { { "access_token", fb.AccessToken } };
 
             // Only the remote video is deleted. The grid is not refreshed here.
-            var result = fb.Delete("me/videos/" + e.FBVideo.ID, parameters);
+            fb.Delete("me/videos/" + e.FBVideo.ID, parameters);
             
         }
         

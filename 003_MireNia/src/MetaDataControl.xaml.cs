@@ -223,8 +223,7 @@ namespace MireNia
             // Tags are separated by semicolons; "a;;b" yields three entries including an empty
             // one, and an empty box yields a single empty tag.
             string[] tagsArray = this.tagsTextBox.Text.Split(';');
-            List<string> tags = new List<string>();
-            tags = tagsArray.ToList<string>();
+            List<string> tags = tagsArray.ToList<string>();
 
             vidLinq.setVideoTags(editedVideoItem.Video,tags);
             vidLinq.UpdateVideoEntry();         

@@ -82,8 +82,7 @@ namespace MireNia
                     MessageBox.Show(String.Format("Error processing Thumbnail. Using default\n Error: {0}", hr));
                 }
 
-                EventArgs ea = new EventArgs();
-                job_ThumbnailDone(this, ea);
+                job_ThumbnailDone(this, new EventArgs());
             }
             catch (Exception ex)
             {

@@ -474,8 +474,7 @@ namespace MireNia
         {
             var vid = new VideoItem();
 
-            var video = new Videos();
-            video = db.Videos.Where(v => v.Title == title).FirstOrDefault();
+            var video = db.Videos.Where(v => v.Title == title).FirstOrDefault();
 
             vid.Video = video;
             
@@ -495,8 +494,7 @@ namespace MireNia
 
         public Videos getVideoWithTitle(string title)
         {
-            var video = new Videos();
-            video = db.Videos.Where(v => v.Title == title).FirstOrDefault();
+            var video = db.Videos.Where(v => v.Title == title).FirstOrDefault();
 
 
             return video;

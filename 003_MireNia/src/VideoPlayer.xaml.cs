@@ -244,7 +244,6 @@ namespace MireNia
         /// <param name="e"></param>
         void endThumb_DragCompleted(object sender, DragCompletedEventArgs e)
         {
-            TimeSpan ts = new TimeSpan(0, 0, 0, 0, (int)playerControl.EndSlider.Value);
             playerControl.PositionSlider.SelectionEnd = playerControl.EndSlider.Value * previewPlayer.NaturalDuration.TimeSpan.TotalMilliseconds / 100;
             // Start and end sliders run from 0 to 100 as a percentage of the clip, while StartTrim
             // and EndTrim are kept in 100-nanosecond ticks, which is why the value is multiplied
@@ -274,7 +273,6 @@ namespace MireNia
         /// <param name="e"></param>
         void startThumb_DragCompleted(object sender, DragCompletedEventArgs e)
         {
-            TimeSpan ts = new TimeSpan(0, 0, 0, 0, (int)playerControl.StartSlider.Value);
             playerControl.PositionSlider.SelectionStart = playerControl.StartSlider.Value * previewPlayer.NaturalDuration.TimeSpan.TotalMilliseconds / 100;
             // Both trim points are recomputed from both sliders on every drag, so the stored
             // values always match what the sliders currently show.

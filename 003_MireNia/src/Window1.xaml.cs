@@ -429,7 +429,7 @@ using Facebook;
                     // 300, progress is 50.
                     if (videoDuration == 0) videoDuration = 5 * 60; // 5 minutes in seconds
                     int progress = Convert.ToInt32((100 * (converter.EncodePosition / videoDuration)));
-                    encodeThread.ReportProgress(Convert.ToInt32(progress));
+                    encodeThread.ReportProgress(progress);
                 }
 
                 e.Result = 0;
@@ -491,7 +491,7 @@ using Facebook;
         private void _processThumbnail_Stopped(object sender, EventArgs e)
         {
             processThumbnail.Stopped -= new EventHandler(_processThumbnail_Stopped);
-              selectedVideo.Video.Duration = (double)(processThumbnail.GetVideoDuration(targetVideoPath));
+              selectedVideo.Video.Duration = processThumbnail.GetVideoDuration(targetVideoPath);
               videoLinq.UpdateVideoEntry();
 
               refreshVideoItems();
@@ -598,9 +598,6 @@ using Facebook;
         {
             VideoPlayer videoPlayer = new VideoPlayer();
             videoPlayer.TrimEvent += new VideoPlayer.TrimEventHandler(Player_TrimEvent);
-
-            // Get the thumbnail image
-            string imagePath = e.Info.Video.ThumbPath;
 
             // Set the source of the MediaElement
             Uri uri = new Uri(e.Info.Video.VideoPath);
@@ -747,7 +744,7 @@ using Facebook;
             disableContextMenus();
 
             // Request api/me/videos/uploaded
-            object resul = fb.Get("me/videos/uploaded");
+            fb.Get("me/videos/uploaded");
         }
 
         private bool LoginToFacebook()

@@ -197,8 +197,7 @@ namespace MireNia
             if (e != null && e.Error == null && !e.Cancelled)
             {
                 uploadDone = true;
-                EventArgs ex = new EventArgs();
-                uploadComplete(this, ex);
+                uploadComplete(this, new EventArgs());
             }
             else if (uploadError != null)
                 uploadError(this, new EventArgs());
@@ -274,14 +273,11 @@ namespace MireNia
                 string caption = "YouTube Upload Error";
                 MessageBoxButton button = MessageBoxButton.OK;
                 MessageBoxImage image = MessageBoxImage.Warning;
-                MessageBoxResult result;
-
-                result = MessageBox.Show(e.Message, caption, button, image);
+                MessageBox.Show(e.Message, caption, button, image);
 
                 if (uploadError != null)
                 {
-                    EventArgs ex = new EventArgs();
-                    uploadError(this, ex);
+                    uploadError(this, new EventArgs());
                 }
             }
         }
@@ -346,7 +342,7 @@ namespace MireNia
         public void UpdateVideoInfo(Video video, string newDescription)
         {
             video.Description = newDescription;
-            Video updatedVideo = request.Update(video);
+            request.Update(video);
 
         }
 
