@@ -249,8 +249,8 @@ namespace MireNia
             // and EndTrim are kept in 100-nanosecond ticks, which is why the value is multiplied
             // by 10000 (ticks per millisecond). Example: slider 25 on a 120000 ms clip gives 25 *
             // 10000 * 120000 / 100 = 300000000 ticks, or 30 s.
-            StartTrim = Convert.ToInt64(playerControl.StartSlider.Value * 10000 * previewPlayer.NaturalDuration.TimeSpan.TotalMilliseconds / 100);
-            EndTrim = Convert.ToInt64(playerControl.EndSlider.Value * 10000 * previewPlayer.NaturalDuration.TimeSpan.TotalMilliseconds / 100);
+            StartTrim = Convert.ToInt64(playerControl.StartSlider.Value * TimeSpan.TicksPerMillisecond * previewPlayer.NaturalDuration.TimeSpan.TotalMilliseconds / 100);
+            EndTrim = Convert.ToInt64(playerControl.EndSlider.Value * TimeSpan.TicksPerMillisecond * previewPlayer.NaturalDuration.TimeSpan.TotalMilliseconds / 100);
             // The player position is in milliseconds rather than ticks, so this uses the same
             // percentage without the 10000 factor. The preview always jumps back to the start
             // point, even after only the end thumb moved.
@@ -276,8 +276,8 @@ namespace MireNia
             playerControl.PositionSlider.SelectionStart = playerControl.StartSlider.Value * previewPlayer.NaturalDuration.TimeSpan.TotalMilliseconds / 100;
             // Both trim points are recomputed from both sliders on every drag, so the stored
             // values always match what the sliders currently show.
-            StartTrim = Convert.ToInt64(playerControl.StartSlider.Value * 10000 * previewPlayer.NaturalDuration.TimeSpan.TotalMilliseconds / 100);
-            EndTrim = Convert.ToInt64(playerControl.EndSlider.Value * 10000 * previewPlayer.NaturalDuration.TimeSpan.TotalMilliseconds / 100);
+            StartTrim = Convert.ToInt64(playerControl.StartSlider.Value * TimeSpan.TicksPerMillisecond * previewPlayer.NaturalDuration.TimeSpan.TotalMilliseconds / 100);
+            EndTrim = Convert.ToInt64(playerControl.EndSlider.Value * TimeSpan.TicksPerMillisecond * previewPlayer.NaturalDuration.TimeSpan.TotalMilliseconds / 100);
             double newposition = playerControl.StartSlider.Value * previewPlayer.NaturalDuration.TimeSpan.TotalMilliseconds / 100;
             previewPlayer.Position = new TimeSpan(0, 0, 0, 0, (int)newposition);
             playerControl.PositionSlider.Value = newposition;
@@ -308,7 +308,7 @@ namespace MireNia
                     StartTrim = 0;
                     // StartTrim and EndTrim are stored in ticks (milliseconds * 10000). A fresh
                     // clip starts out fully selected, from 0 to its whole length.
-                    EndTrim = Convert.ToInt64(previewPlayer.NaturalDuration.TimeSpan.TotalMilliseconds * 10000);
+                    EndTrim = Convert.ToInt64(previewPlayer.NaturalDuration.TimeSpan.TotalMilliseconds * TimeSpan.TicksPerMillisecond);
                     if (previewPlayer.NaturalDuration.TimeSpan.TotalMinutes > 15)
                     {
                         // The duration text shows only minutes and seconds, so the hours part of a
@@ -463,7 +463,7 @@ namespace MireNia
         {
             // The input is taken in milliseconds and stored in ticks (a factor of 10000). It is
             // rounded to a whole millisecond before it is multiplied.
-            StartTrim = Convert.ToInt64(start)*10000;
+            StartTrim = Convert.ToInt64(start)*TimeSpan.TicksPerMillisecond;
         }
         /// <summary>
         /// Sets the out point for the window being resized
@@ -472,7 +472,7 @@ namespace MireNia
         public void SetOutPoint(double end)
         {
             // Same unit rule as SetInPoint: milliseconds are converted to ticks.
-            EndTrim = Convert.ToInt64(end) * 10000;
+            EndTrim = Convert.ToInt64(end) * TimeSpan.TicksPerMillisecond;
         }
        
         #region Player controls
@@ -701,7 +701,7 @@ namespace MireNia
             // Ticks are divided by 600000000 (ticks per minute), so length is in whole minutes,
             // rounded down. Example: 21.5 minutes gives 21, which is over the limit of 20. 20.9
             // minutes gives 20, which passes.
-            long length = ((EndTrim - StartTrim) / (600000000));
+            long length = ((EndTrim - StartTrim) / TimeSpan.TicksPerMinute);
             if (length > 20)
             {
                 TrimVideoMessageDialog dlg = new TrimVideoMessageDialog();
